@@ -1,0 +1,231 @@
+using System;
+
+using System.Windows.Forms;
+using System.Data.OleDb;
+using System.Globalization;
+
+using System.Resources;
+
+using VallaTor;
+using ZendaRio;
+
+namespace AchatOC
+{
+    class CImport
+    {
+        public bool OXT2SampleRec(ref CSampleRec sampleRec, string strFileStream)
+        {
+            // All decimal parsing uses the invariant culture, so a '.' decimal separator is
+            // expected whatever the machine locale.
+            NumberFormatInfo FormatInfo = CultureInfo.InvariantCulture.NumberFormat;
+            int nOffset = 0;
+            int nNoOfHeadsRegistered = 0;
+            int nSnapshots = 0;
+            int i;
+            int j;
+
+            CHeadRecord headRecord = null;
+            CMeasVal measVal = null;
+
+            try
+            {
+                string[] strVersion = strFileStream.Split('\n');
+                string[] strInstrument = strVersion[0].Split('/');
+                 string[] strHeadAdapter = strInstrument[0].Split(' ');
+
+                string[] strDateStart = strVersion[4].Split('.');
+                string[] strDateStop = strVersion[5].Split('.');
+
+                // The identity check comes after the splits and index reads above it. Text that is
+                // too short throws there first, and the catch still returns false.
+                if (!strInstrument[0].Contains("QUALAREL ACHAT OC"))
+                {
+                    return false;
+                }
+
+                sampleRec.m_byRoutine = byte.Parse(strInstrument[1]);
+                sampleRec.m_nDuration_min = int.Parse(strInstrument[2]);
+                Program.g_format.ExtractSampleName(ref sampleRec.m_strName, strVersion[1].TrimEnd('\r'));
+                sampleRec.m_sID = Int16.Parse(strVersion[2]);
+
+                sampleRec.m_bCalTest = false;
+                if (strVersion[3].Contains("CAL"))
+                {
+                    sampleRec.m_bCalTest = true;
+                }
+
+                // Dates are read as day.month.year. The start time is added to the start date
+                // further down.
+                sampleRec.m_dtStart = new System.DateTime(Int32.Parse(strDateStart[2]),
+                        Int32.Parse(strDateStart[1]), Int32.Parse(strDateStart[0]));
+                sampleRec.m_dtStop = new System.DateTime(Int32.Parse(strDateStop[2]),
+                        Int32.Parse(strDateStop[1]), Int32.Parse(strDateStop[0]));
+
+                sampleRec.m_bGLP = false;
+                // "ein" or "on" anywhere in the line counts as enabled, and any line containing
+                // "on" matches.
+                if (strVersion[6].Contains("ein") || strVersion[6].Contains("on"))
+                {
+                    sampleRec.m_bGLP = true;
+                }
+
+                // Routine 3 skips the bottle volume, measuring range, auto-temperature and fill
+                // volume. Their lines are still counted in the fixed indexes.
+                if (sampleRec.m_byRoutine != 3)
+                {
+                    sampleRec.m_dVolBottle_ml = double.Parse(strVersion[7], FormatInfo);
+                }
+
+                sampleRec.m_nMeasNumDesired = int.Parse(strVersion[8]);
+                if (sampleRec.m_nMeasNumDesired > 0)
+                {
+                    sampleRec.m_nTimeFactor = 1;
+                    // Durations below 1381 set the time factor to 60, and longer ones leave it at
+                    // 1. The factor scales the interval and sets how routine 3 snapshot times are
+                    // read.
+                    if (sampleRec.m_nDuration_min < 1381)
+                    {
+                        sampleRec.m_nTimeFactor = 60;
+                    }
+                    // The integer division truncates. Example: with a duration of 1000 and 7
+                    // desired measurements, the time factor is 60 and the interval is 60000 / 7 =
+                    // 8571, not 8571.43.
+                    sampleRec.m_dInterval = sampleRec.m_nTimeFactor * sampleRec.m_nDuration_min / sampleRec.m_nMeasNumDesired;
+                }
+
+                if (sampleRec.m_byRoutine == 2)
+                {
+                    sampleRec.m_dDilution = double.Parse(strVersion[9], FormatInfo);
+                    sampleRec.m_nHeight_m = Int32.Parse(strVersion[10]);
+                    nOffset += 2;
+                }
+
+                if (strHeadAdapter[3] == "1.00")
+                {
+                    nOffset += 1;
+                }
+
+                // Every later line index counts on nOffset. Routine 2 adds two lines (dilution,
+                // height) and a head adapter version of "1.00" adds one. The same adjustments
+                // repeat before the head line, so both blocks must stay in step.
+                string[] strSet = strVersion[9 + nOffset].Split('.');
+                sampleRec.m_dtCurrent = new System.DateTime(Int32.Parse(strSet[2]),
+                        Int32.Parse(strSet[1]), Int32.Parse(strSet[0]));
+
+                sampleRec.m_bReady = false;
+                if (strVersion[10 + nOffset].Contains("ja") || strVersion[10 + nOffset].Contains("yes"))
+                {
+                    sampleRec.m_bReady = true;
+                }
+
+                if (sampleRec.m_byRoutine != 3)
+                {
+                    sampleRec.m_nMeasRange_mgl = Int32.Parse(strVersion[11 + nOffset]);
+                }
+
+                string[] strTimeStart = strVersion[12 + nOffset].Split(':');
+                sampleRec.m_dtStart = sampleRec.m_dtStart.AddHours(double.Parse(strTimeStart[0], FormatInfo));
+                sampleRec.m_dtStart = sampleRec.m_dtStart.AddMinutes(double.Parse(strTimeStart[1], FormatInfo));
+
+                nNoOfHeadsRegistered = int.Parse(strVersion[13 + nOffset]);
+
+                if (sampleRec.m_byRoutine != 3)
+                {
+                    sampleRec.m_bAutoTemp = false;
+                    if (strVersion[14 + nOffset].Contains("ein") || strVersion[14 + nOffset].Contains("on"))
+                    {
+                        sampleRec.m_bAutoTemp = true;
+                    }
+                }
+
+                if (sampleRec.m_byRoutine != 3)
+                {
+                    sampleRec.m_dVolFill_ml = double.Parse(strVersion[15 + nOffset], FormatInfo);
+                }
+
+                nSnapshots = int.Parse(strVersion[16 + nOffset]);
+
+                if (sampleRec.m_byRoutine == 2)
+                {
+                    sampleRec.m_nTemperature_C = Int32.Parse(strVersion[17 + nOffset]);
+                    sampleRec.m_nBarPres_hPa = Int32.Parse(strVersion[18 + nOffset]);
+                    nOffset += 2;
+                }
+
+                if (strHeadAdapter[3] == "1.00")
+                {
+                    nOffset += 1;
+                }
+
+                string[] strHead = strVersion[17 + nOffset].Split('\t');
+                // This expects at least nNoOfHeadsRegistered tab-separated fields on the head
+                // line. Fewer fields throw, and the import fails.
+                for (i = 0; i < nNoOfHeadsRegistered; i++)
+                {
+                    headRecord = new CHeadRecord();
+
+                    Program.g_format.ExtractSerNo(ref headRecord.m_strSerNo, strHead[i]);
+                    headRecord.m_bRecalcPossible = false;
+                    sampleRec.m_lHeadRecords.Add(headRecord);
+                }
+
+                if (nSnapshots > 0)
+                {
+                    // This reads nSnapshots + 1 rows, one more than the count. Column 0 of each
+                    // row is skipped, and column j + 1 goes to the j-th head in list order.
+                    for (i = 0; i < nSnapshots + 1; i++) 
+                    {
+                        string[] strSnapshot = strVersion[18 + nOffset + i].Split('\t');
+                        j = 0;
+                        foreach (CHeadRecord record in sampleRec.m_lHeadRecords)
+                        {
+                            record.m_ldMValsCalc.Add(double.Parse(strSnapshot[j + 1], FormatInfo));
+                            j++;
+                        }
+                    }
+                }
+
+                if (sampleRec.m_byRoutine == 3)
+                {
+                    i = 0;
+
+                    if (nSnapshots > 0)
+                    {
+                        // When snapshots were present, this skips one more line before the routine
+                        // 3 values start.
+                        nOffset++;
+                    }
+
+                    // Routine 3 rows are read until the first empty line. A file that doesn't end
+                    // with an empty line runs past the array and lands in the catch, so the import
+                    // returns false. Lines ending in '\r' are never equal to "".
+                    while (strVersion[18 + nSnapshots + i + nOffset] != "")
+                    {
+                        string[] strSnapshot = strVersion[18 + nSnapshots + i + nOffset].Split('\t');
+                        measVal = new CMeasVal();
+                        // A time factor of 60 means the duration is under 1381. In that case
+                        // column 0 is used as seconds as it stands. Otherwise it is multiplied by
+                        // 60.
+                        if (sampleRec.m_nTimeFactor == 60)
+                        {
+                            measVal.m_nTimeElapsed_s = (int)double.Parse(strSnapshot[0], FormatInfo);
+                        }
+                        else
+                        {
+                            measVal.m_nTimeElapsed_s = (int)(double.Parse(strSnapshot[0], FormatInfo) * 60.0);
+                        }
+                        measVal.m_dValueCalc = double.Parse(strSnapshot[1], FormatInfo);
+                        sampleRec.m_lmvSnapshots.Add(measVal);
+                        i++;
+                    }
+                }
+            }
+            catch (Exception err)
+            {
+                string strError = err.Message;
+                return false;
+            }
+            return true;
+        }
+    }
+}
