@@ -38,8 +38,11 @@ namespace AchatOC.Tests
 
         public void Dispose()
         {
-            m_process.Kill();
-            m_process.WaitForExit();
+            if (!m_process.HasExited)
+            {
+                m_process.Kill();
+                m_process.WaitForExit();
+            }
             File.Delete(m_strLink);
         }
 

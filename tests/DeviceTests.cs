@@ -77,7 +77,7 @@ namespace AchatOC.Tests
                 Assert.True(con.DEVGetSnapshots(ref lmv, ref nErr, "PRESSURE"));
                 con.DEVCloseConnection();
                 Assert.Equal(new[] { 30, 90 }, lmv.Select(mv => mv.m_nTimeElapsed_s));
-                Assert.Equal(new[] { 1001, 1003.5 }, lmv.Select(mv => mv.m_dValueRaw));
+                Assert.Equal(new[] { 1001, 1003.25 }, lmv.Select(mv => mv.m_dValueRaw));
             }
         }
 

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace AchatOC.Tests
+{
+    /// <summary>
+    /// Runs AchatOC's Program.Main on the UI thread, with the port setting pointed at strPort, and
+    /// lets a test act on its windows and answer its modal dialogs. All runs share one UI thread:
+    /// Mono's WinForms synchronization context (BackgroundWorker) serves only the first one.
+    /// </summary>
+    public sealed class App : IDisposable
+    {
+        private static readonly BlockingCollection<Action> m_uiQueue = StartUiThread();
+        private readonly ManualResetEvent m_ended = new ManualResetEvent(false);
+        public readonly Form1 Main;
+
+        /// <summary>
+        /// The warning the start showed, when bStartWarning.
+        /// </summary>
+        public readonly string StartMessage;
+
+        public App(string strPort, bool bStartWarning = false)
+        {
+            Properties.Settings.Default.strLastCOMPort = strPort;
+            m_uiQueue.Add(() =>
+            {
+                try
+                {
+                    typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+                }
+                finally
+                {
+                    m_ended.Set();
+                }
+            });
+            if (bStartWarning)
+            {
+                StartMessage = CloseMessageBox();
+            }
+            Main = (Form1)WaitFor(f => f is Form1 && f.Visible);
+        }
+
+        /// <summary>
+        /// Clicks the item on the UI thread without waiting, as a user does.
+        /// </summary>
+        public void Click(Func<Form1, ToolStripItem> item)
+        {
+            Main.BeginInvoke((Action)(() => item(Main).PerformClick()));
+        }
+
+        public T Ui<T>(Func<T> func)
+        {
+            return (T)Main.Invoke(func);
+        }
+
+        public void Ui(Action action)
+        {
+            Main.Invoke(action);
+        }
+
+        /// <summary>
+        /// Waits for an open, visible form that matches.
+        /// </summary>
+        public Form WaitFor(Func<Form, bool> match, int nTimeout_s = 30)
+        {
+            for (int i = 0; i < nTimeout_s * 20; i++)
+            {
+                Form form = OpenForms().FirstOrDefault(f => f.Visible && match(f));
+                if (form != null)
+                {
+                    return form;
+                }
+                Thread.Sleep(50);
+            }
+            throw new TimeoutException("no such window: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " " + f.Text)));
+        }
+
+        public string CloseMessageBox()
+        {
+            Form box = WaitFor(f => f.GetType().Name == "MessageBoxForm");
+            string strText = box.Text + ": " + Field<string>(box, "msgbox_text");
+            box.Invoke((Action)(() => Field<Button[]>(box, "buttons").First(b => b != null).PerformClick()));
+            return strText;
+        }
+
+        /// <summary>
+        /// Types strPath into a file dialog and presses its Open or Save button.
+        /// </summary>
+        public void AnswerFileDialog(string strPath)
+        {
+            Form dlg = WaitFor(f => f.AcceptButton != null && Controls(f).OfType<ComboBox>().Any());
+            Ui(() =>
+            {
+                Controls(dlg).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strPath;
+                ((Button)dlg.AcceptButton).PerformClick();
+            });
+        }
+
+        public static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in Controls(c))
+                {
+                    yield return child;
+                }
+            }
+        }
+
+        public static T Field<T>(object obj, string strName)
+        {
+            return (T)obj.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+        }
+
+        private static Form[] OpenForms()
+        {
+            try
+            {
+                return Application.OpenForms.Cast<Form>().ToArray();
+            }
+            catch (InvalidOperationException)
+            {
+                return new Form[0];
+            }
+        }
+
+        /// <summary>
+        /// Closes the main window as File, Exit does and waits for Program.Main to return.
+        /// </summary>
+        private static BlockingCollection<Action> StartUiThread()
+        {
+            BlockingCollection<Action> queue = new BlockingCollection<Action>();
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action run in queue.GetConsumingEnumerable())
+                {
+                    run();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            return queue;
+        }
+
+        public bool Ended()
+        {
+            return m_ended.WaitOne(30000);
+        }
+
+        public void Dispose()
+        {
+            if (!m_ended.WaitOne(0))
+            {
+                // A dialog's loop still running would swallow the end of the program, so its
+                // ShowDialog is given time to return.
+                for (int i = 0; i < 200 && OpenForms().Any(f => f.Modal); i++)
+                {
+                    Thread.Sleep(50);
+                }
+                Thread.Sleep(500);
+                Main.BeginInvoke((Action)(() => Main.Close()));
+                Assert.True(Ended(), "the program did not end: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " " + f.Text)));
+            }
+        }
+    }
+}
