@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace AchatOC
 {
     /// <summary>
     /// Prints the rows and columns of a DataGridView as shown, one page per DrawDataGridView call,
-    /// with an optional title and page numbers. Columns wider than the page are scaled to fit.
+    /// with an optional title and page numbers.
     /// </summary>
     class CDataGridViewPrinter
     {
@@ -20,6 +21,9 @@ namespace AchatOC
         private Font m_fontTitle;
         private Color m_colorTitle;
         private bool m_bWithPaging;
+
+        // Without NoClip, Mono drops text drawn in a rectangle on a printer page.
+        private StringFormat m_sfCell = new StringFormat(StringFormatFlags.NoWrap | StringFormatFlags.NoClip);
 
         private int m_nCurRow;
         private int m_nPageNumber;
@@ -46,27 +50,39 @@ namespace AchatOC
         /// </summary>
         public bool DrawDataGridView(Graphics g)
         {
+            // Mono draws text in the device's own unit whatever the page unit: pixels on a preview
+            // page, points on a printer page. The page is laid out in that unit (fUnit to a
+            // hundredth of an inch). Mono's PageSettings.Bounds leaves the margins out, so the
+            // page comes from the paper size.
+            bool bPreview = m_printDoc.PrintController != null && m_printDoc.PrintController.IsPreview;
+            float fUnit = bPreview ? 1.0f : 0.72f;
+            g.PageUnit = bPreview ? GraphicsUnit.Display : GraphicsUnit.Point;
             PageSettings ps = m_printDoc.DefaultPageSettings;
-            Rectangle page = ps.Bounds;
-            float fLeft = page.Left + ps.Margins.Left;
-            float fTop = page.Top + ps.Margins.Top;
-            float fWidth = page.Width - ps.Margins.Left - ps.Margins.Right;
-            float fBottom = page.Bottom - ps.Margins.Bottom;
+            float fPageWidth = (ps.Landscape ? ps.PaperSize.Height : ps.PaperSize.Width) * fUnit;
+            float fPageHeight = (ps.Landscape ? ps.PaperSize.Width : ps.PaperSize.Height) * fUnit;
+            float fLeft = ps.Margins.Left * fUnit;
+            float fTop = ps.Margins.Top * fUnit;
+            float fWidth = fPageWidth - (ps.Margins.Left + ps.Margins.Right) * fUnit;
+            float fBottom = fPageHeight - ps.Margins.Bottom * fUnit;
             Font font = m_dgv.DefaultCellStyle.Font ?? m_dgv.Font;
             float fRowHeight = font.GetHeight(g) + 4;
 
-            List<DataGridViewColumn> columns = new List<DataGridViewColumn>();
-            float fTableWidth = 0;
-            foreach (DataGridViewColumn col in m_dgv.Columns)
+            // Each column as wide as on screen (a pixel taken as 1/96 inch) or as its widest text
+            // in print, shrunk to the page if the table is wider.
+            List<DataGridViewColumn> columns = m_dgv.Columns.Cast<DataGridViewColumn>().Where(col => col.Visible)
+                                                            .OrderBy(col => col.DisplayIndex).ToList();
+            List<float> widths = new List<float>();
+            foreach (DataGridViewColumn col in columns)
             {
-                if (col.Visible)
+                float fColWidth = col.Width * fUnit * 100 / 96;
+                foreach (DataGridViewRow row in m_dgv.Rows)
                 {
-                    columns.Add(col);
-                    fTableWidth += col.Width;
+                    fColWidth = Math.Max(fColWidth, g.MeasureString(CellText(row, col), font).Width + 4);
                 }
+                widths.Add(fColWidth);
             }
-            columns.Sort((a, b) => a.DisplayIndex.CompareTo(b.DisplayIndex));
-            float fScale = (fTableWidth > fWidth) ? fWidth / fTableWidth : 1.0f;
+            float fTableWidth = widths.Sum();
+            float fScale = Math.Min(1.0f, fWidth / fTableWidth);
             if (m_bCenterOnPage)
             {
                 fLeft += (fWidth - fTableWidth * fScale) / 2;
@@ -78,7 +94,7 @@ namespace AchatOC
                 fBottom -= fRowHeight;
                 string strPage = m_nPageNumber.ToString();
                 SizeF size = g.MeasureString(strPage, font);
-                g.DrawString(strPage, font, Brushes.Black, page.Left + (page.Width - size.Width) / 2, fBottom + 4);
+                g.DrawString(strPage, font, Brushes.Black, (fPageWidth - size.Width) / 2, fBottom + 4);
             }
 
             float fY = fTop;
@@ -93,7 +109,7 @@ namespace AchatOC
 
             if (m_dgv.ColumnHeadersVisible)
             {
-                DrawRow(g, columns, font, fLeft, fY, fRowHeight, fScale, col => col.HeaderText);
+                DrawRow(g, columns, widths, font, fLeft, fY, fRowHeight, fScale, col => col.HeaderText);
                 fY += fRowHeight;
             }
 
@@ -104,8 +120,7 @@ namespace AchatOC
                 DataGridViewRow row = m_dgv.Rows[m_nCurRow];
                 if (row.Visible)
                 {
-                    DrawRow(g, columns, font, fLeft, fY, fRowHeight, fScale,
-                            col => Convert.ToString(row.Cells[col.Index].FormattedValue));
+                    DrawRow(g, columns, widths, font, fLeft, fY, fRowHeight, fScale, col => CellText(row, col));
                     fY += fRowHeight;
                     nRowsOnPage++;
                 }
@@ -115,15 +130,20 @@ namespace AchatOC
             return m_nCurRow < m_dgv.Rows.Count;
         }
 
-        private void DrawRow(Graphics g, List<DataGridViewColumn> columns, Font font, float fLeft, float fY,
-                             float fRowHeight, float fScale, Func<DataGridViewColumn, string> cellText)
+        private static string CellText(DataGridViewRow row, DataGridViewColumn col)
+        {
+            return Convert.ToString(row.Cells[col.Index].FormattedValue);
+        }
+
+        private void DrawRow(Graphics g, List<DataGridViewColumn> columns, List<float> widths, Font font, float fLeft,
+                             float fY, float fRowHeight, float fScale, Func<DataGridViewColumn, string> cellText)
         {
             float fX = fLeft;
-            foreach (DataGridViewColumn col in columns)
+            for (int i = 0; i < columns.Count; i++)
             {
-                RectangleF cell = new RectangleF(fX, fY, col.Width * fScale, fRowHeight);
+                RectangleF cell = new RectangleF(fX, fY, widths[i] * fScale, fRowHeight);
                 g.DrawRectangle(Pens.Gray, cell.X, cell.Y, cell.Width, cell.Height);
-                g.DrawString(cellText(col), font, Brushes.Black, new RectangleF(cell.X + 2, cell.Y + 2, cell.Width - 4, cell.Height - 2));
+                g.DrawString(cellText(columns[i]), font, Brushes.Black, new RectangleF(cell.X + 2, cell.Y + 2, cell.Width - 4, cell.Height - 2), m_sfCell);
                 fX += cell.Width;
             }
         }

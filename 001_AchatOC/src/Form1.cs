@@ -173,15 +173,22 @@ namespace AchatOC
         }
 
         /// <summary>
-        /// The print dialog is the modal window that is active once it has opened.
+        /// The print dialog is the framework's modal window that opens after SetPrintDialogTitle.
         /// </summary>
         private void Application_Idle(object sender, EventArgs e)
         {
-            Form activeForm = Form.ActiveForm;
-            if (SetPrintDialogTitle && activeForm != null && activeForm != this && activeForm.Modal)
+            if (!SetPrintDialogTitle)
             {
-                activeForm.Text = PrintDialogTitle;
-                SetPrintDialogTitle = false;
+                return;
+            }
+            foreach (Form openForm in Application.OpenForms)
+            {
+                if (openForm.Modal && openForm.Visible && openForm.GetType().Assembly != GetType().Assembly)
+                {
+                    openForm.Text = PrintDialogTitle;
+                    SetPrintDialogTitle = false;
+                    break;
+                }
             }
         }
     }
