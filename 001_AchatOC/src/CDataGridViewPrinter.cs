@@ -27,6 +27,9 @@ namespace AchatOC
 
         private int m_nCurRow;
         private int m_nPageNumber;
+        // The visible columns in display order and their printed widths, from the first page.
+        private List<DataGridViewColumn> m_columns;
+        private List<float> m_widths;
 
         public CDataGridViewPrinter(DataGridView dgv, PrintDocument printDoc, bool bCenterOnPage,
                                     bool bWithTitle, string strTitle, Font fontTitle, Color colorTitle,
@@ -68,20 +71,24 @@ namespace AchatOC
             float fRowHeight = font.GetHeight(g) + 4;
 
             // Each column as wide as on screen (a pixel taken as 1/96 inch) or as its widest text
-            // in print, shrunk to the page if the table is wider.
-            List<DataGridViewColumn> columns = m_dgv.Columns.Cast<DataGridViewColumn>().Where(col => col.Visible)
-                                                            .OrderBy(col => col.DisplayIndex).ToList();
-            List<float> widths = new List<float>();
-            foreach (DataGridViewColumn col in columns)
+            // in print, measured once for all pages of a run.
+            if (m_nPageNumber == 0)
             {
-                float fColWidth = col.Width * fUnit * 100 / 96;
-                foreach (DataGridViewRow row in m_dgv.Rows)
+                m_columns = m_dgv.Columns.Cast<DataGridViewColumn>().Where(col => col.Visible)
+                                 .OrderBy(col => col.DisplayIndex).ToList();
+                m_widths = new List<float>();
+                foreach (DataGridViewColumn col in m_columns)
                 {
-                    fColWidth = Math.Max(fColWidth, g.MeasureString(CellText(row, col), font).Width + 4);
+                    float fColWidth = col.Width * fUnit * 100 / 96;
+                    foreach (DataGridViewRow row in m_dgv.Rows)
+                    {
+                        fColWidth = Math.Max(fColWidth, g.MeasureString(CellText(row, col), font).Width + 4);
+                    }
+                    m_widths.Add(fColWidth);
                 }
-                widths.Add(fColWidth);
             }
-            float fTableWidth = widths.Sum();
+            // Shrunk to the page if the table is wider.
+            float fTableWidth = m_widths.Sum();
             float fScale = Math.Min(1.0f, fWidth / fTableWidth);
             if (m_bCenterOnPage)
             {
@@ -109,7 +116,7 @@ namespace AchatOC
 
             if (m_dgv.ColumnHeadersVisible)
             {
-                DrawRow(g, columns, widths, font, fLeft, fY, fRowHeight, fScale, col => col.HeaderText);
+                DrawRow(g, font, fLeft, fY, fRowHeight, fScale, col => col.HeaderText);
                 fY += fRowHeight;
             }
 
@@ -120,7 +127,7 @@ namespace AchatOC
                 DataGridViewRow row = m_dgv.Rows[m_nCurRow];
                 if (row.Visible)
                 {
-                    DrawRow(g, columns, widths, font, fLeft, fY, fRowHeight, fScale, col => CellText(row, col));
+                    DrawRow(g, font, fLeft, fY, fRowHeight, fScale, col => CellText(row, col));
                     fY += fRowHeight;
                     nRowsOnPage++;
                 }
@@ -135,15 +142,15 @@ namespace AchatOC
             return Convert.ToString(row.Cells[col.Index].FormattedValue);
         }
 
-        private void DrawRow(Graphics g, List<DataGridViewColumn> columns, List<float> widths, Font font, float fLeft,
-                             float fY, float fRowHeight, float fScale, Func<DataGridViewColumn, string> cellText)
+        private void DrawRow(Graphics g, Font font, float fLeft, float fY, float fRowHeight, float fScale,
+                             Func<DataGridViewColumn, string> cellText)
         {
             float fX = fLeft;
-            for (int i = 0; i < columns.Count; i++)
+            for (int i = 0; i < m_columns.Count; i++)
             {
-                RectangleF cell = new RectangleF(fX, fY, widths[i] * fScale, fRowHeight);
+                RectangleF cell = new RectangleF(fX, fY, m_widths[i] * fScale, fRowHeight);
                 g.DrawRectangle(Pens.Gray, cell.X, cell.Y, cell.Width, cell.Height);
-                g.DrawString(cellText(columns[i]), font, Brushes.Black, new RectangleF(cell.X + 2, cell.Y + 2, cell.Width - 4, cell.Height - 2), m_sfCell);
+                g.DrawString(cellText(m_columns[i]), font, Brushes.Black, new RectangleF(cell.X + 2, cell.Y + 2, cell.Width - 4, cell.Height - 2), m_sfCell);
                 fX += cell.Width;
             }
         }
