@@ -69,16 +69,48 @@ namespace AchatOC.Tests
         /// </summary>
         public Form WaitFor(Func<Form, bool> match, int nTimeout_s = 30)
         {
+            Form form = null;
+            if (!Until(() => (form = OpenForms().FirstOrDefault(f => f.Visible && match(f))) != null, nTimeout_s))
+            {
+                throw new TimeoutException("no such window: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " " + f.Text)));
+            }
+            return form;
+        }
+
+        /// <summary>
+        /// Polls done until it holds or nTimeout_s pass; returns whether it held.
+        /// </summary>
+        public static bool Until(Func<bool> done, int nTimeout_s = 10)
+        {
             for (int i = 0; i < nTimeout_s * 20; i++)
             {
-                Form form = OpenForms().FirstOrDefault(f => f.Visible && match(f));
-                if (form != null)
+                if (done())
                 {
-                    return form;
+                    return true;
                 }
                 Thread.Sleep(50);
             }
-            throw new TimeoutException("no such window: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " " + f.Text)));
+            return done();
+        }
+
+        public static ToolStripItem MenuItem(Form1 main, int nMenu, string strName)
+        {
+            return ((ToolStripMenuItem)main.MainMenuStrip.Items[nMenu]).DropDownItems[strName];
+        }
+
+        public static ToolStripItem ToolItem(Form1 main, string strName)
+        {
+            return main.Controls.OfType<ToolStrip>().Single(t => !(t is MenuStrip)).Items[strName];
+        }
+
+        /// <summary>
+        /// File, Open sample file with strFile; returns the measured values window.
+        /// </summary>
+        public Form OpenSampleFile(string strFile)
+        {
+            Click(m => MenuItem(m, 0, "mtsMenuOpen"));
+            AnswerFileDialog(strFile);
+            return WaitFor(f => f is FormDocMeasVals);
         }
 
         public string CloseMessageBox()
@@ -161,10 +193,7 @@ namespace AchatOC.Tests
             {
                 // A dialog's loop still running would swallow the end of the program, so its
                 // ShowDialog is given time to return.
-                for (int i = 0; i < 200 && OpenForms().Any(f => f.Modal); i++)
-                {
-                    Thread.Sleep(50);
-                }
+                Until(() => !OpenForms().Any(f => f.Modal));
                 Thread.Sleep(500);
                 Main.BeginInvoke((Action)(() => Main.Close()));
                 Assert.True(Ended(), "the program did not end: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " " + f.Text)));

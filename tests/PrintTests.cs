@@ -34,26 +34,21 @@ namespace AchatOC.Tests
         private static Form OpenLongSample(App app)
         {
             string strFile = LongSampleFile();
-            app.Click(m => ((ToolStripMenuItem)m.MainMenuStrip.Items[0]).DropDownItems["mtsMenuOpen"]);
-            app.AnswerFileDialog(strFile);
-            Form form = app.WaitFor(f => f is FormDocMeasVals);
+            Form form = app.OpenSampleFile(strFile);
             File.Delete(strFile);
             return form;
         }
 
-        private static ToolStripItem ToolItem(Form1 main, string strName)
-        {
-            return main.Controls.OfType<ToolStrip>().Single(t => !(t is MenuStrip)).Items[strName];
-        }
-
-        private static Form AnswerPrintDialog(App app)
+        /// <summary>
+        /// Accepts the print dialog; returns its caption.
+        /// </summary>
+        private static string AnswerPrintDialog(App app)
         {
             Form dlg = app.WaitFor(f => f.Modal && f.AcceptButton != null && f.GetType().Assembly == typeof(Form).Assembly);
             Thread.Sleep(200);
             string strTitle = app.Ui(() => dlg.Text);
             app.Main.BeginInvoke((Action)(() => ((Button)dlg.AcceptButton).PerformClick()));
-            dlg.Tag = strTitle;
-            return dlg;
+            return strTitle;
         }
 
         [Fact]
@@ -63,17 +58,14 @@ namespace AchatOC.Tests
             using (App app = new App("COM31"))
             {
                 OpenLongSample(app);
-                app.Click(m => ToolItem(m, "ptcMergePrintPreview"));
-                Assert.Equal("Print preview", AnswerPrintDialog(app).Tag);
+                app.Click(m => App.ToolItem(m, "ptcMergePrintPreview"));
+                Assert.Equal("Print preview", AnswerPrintDialog(app));
 
                 Form preview = app.WaitFor(f => f is PrintPreviewDialog);
                 PrintPreviewControl ctl = App.Controls(preview).OfType<PrintPreviewControl>().First();
                 PreviewPageInfo[] pages = null;
-                for (int i = 0; i < 200 && (pages == null || Application.OpenForms.Cast<Form>().Any(f => f.Text == "Printing")); i++)
-                {
-                    Thread.Sleep(50);
-                    pages = app.Ui(() => App.Field<PreviewPageInfo[]>(ctl, "page_infos"));
-                }
+                App.Until(() => (pages = app.Ui(() => App.Field<PreviewPageInfo[]>(ctl, "page_infos"))) != null
+                                && !Application.OpenForms.Cast<Form>().Any(f => f.Text == "Printing"));
                 Assert.True(pages.Length > 1);
                 // Every page holds text (black; the grid lines are gray).
                 foreach (PreviewPageInfo page in pages)
@@ -101,18 +93,14 @@ namespace AchatOC.Tests
             using (App app = new App("COM32"))
             {
                 OpenLongSample(app);
-                app.Click(m => ToolItem(m, "ptcMergePrint"));
-                Assert.Equal("Print", AnswerPrintDialog(app).Tag);
+                app.Click(m => App.ToolItem(m, "ptcMergePrint"));
+                Assert.Equal("Print", AnswerPrintDialog(app));
             }
             string strPdf = null;
-            for (int i = 0; i < 300 && strPdf == null; i++)
-            {
-                Thread.Sleep(100);
-                strPdf = new[] { "/var/spool/cups-pdf", Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF") }
+            App.Until(() => (strPdf = new[] { "/var/spool/cups-pdf", Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF") }
                     .Where(Directory.Exists)
                     .SelectMany(d => Directory.GetFiles(d, "*.pdf", SearchOption.AllDirectories))
-                    .FirstOrDefault(f => File.GetLastWriteTime(f) >= dtStart.AddSeconds(-1));
-            }
+                    .FirstOrDefault(f => File.GetLastWriteTime(f) >= dtStart.AddSeconds(-1))) != null, 30);
             Assert.NotNull(strPdf);
             Thread.Sleep(500);
             Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + strPdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });

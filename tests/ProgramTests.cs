@@ -16,16 +16,6 @@ namespace AchatOC.Tests
     {
         private static readonly string m_strSampleFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "sample.oxt");
 
-        private static ToolStripItem MenuItem(Form1 main, int nMenu, string strName)
-        {
-            return ((ToolStripMenuItem)main.MainMenuStrip.Items[nMenu]).DropDownItems[strName];
-        }
-
-        private static ToolStripItem ToolItem(Form1 main, string strName)
-        {
-            return main.Controls.OfType<ToolStrip>().Single(t => !(t is MenuStrip)).Items[strName];
-        }
-
         private static string[][] Cells(App app, Form form)
         {
             DataGridView dgv = App.Controls(form).OfType<DataGridView>().First();
@@ -39,13 +29,6 @@ namespace AchatOC.Tests
             return cells.Single(r => r[0] == strFirst && r[1] == strSecond);
         }
 
-        private static Form OpenSampleFile(App app, string strFile)
-        {
-            app.Click(m => MenuItem(m, 0, "mtsMenuOpen"));
-            app.AnswerFileDialog(strFile);
-            return app.WaitFor(f => f is FormDocMeasVals);
-        }
-
         [Fact]
         public void Start_WarnsWhenThePortWontOpen_AndFetchThenReportsTheErrorCode()
         {
@@ -53,7 +36,7 @@ namespace AchatOC.Tests
             {
                 Assert.Contains("serial port could not be opened", app.StartMessage);
 
-                app.Click(m => ToolItem(m, "ptcFetchSampleList"));
+                app.Click(m => App.ToolItem(m, "ptcFetchSampleList"));
                 string strError = app.CloseMessageBox();
                 Assert.Contains("Error 21", strError);
                 Assert.Contains(EErrQUALAREL.ERR_ACTIVATE_V24_MODE.ToString(), strError);
@@ -69,13 +52,13 @@ namespace AchatOC.Tests
                 Assert.Equal("Form1", app.Main.Name);
                 Assert.True(app.Main.IsMdiContainer);
 
-                app.Click(m => MenuItem(m, 0, "mtsMenuFetchSampleList"));
+                app.Click(m => App.MenuItem(m, 0, "mtsMenuFetchSampleList"));
                 Form list = app.WaitFor(f => f is FormDocSampleList);
 
                 Assert.Equal(new[] { "INFLOW", "OUTFLOW", "PRESSURE" }, Cells(app, list).Select(r => r[0]));
                 Assert.Equal(new[] { "001", "Yes", "BOD batch, 7200 min", "2" }, Cells(app, list)[0].Skip(1).Where((c, i) => i != 1));
-                Assert.NotNull(app.Ui(() => MenuItem(app.Main, 0, "mtsMenuMergeGetMVals")));
-                Assert.NotNull(app.Ui(() => ToolItem(app.Main, "ptcMergeGetMVals")));
+                Assert.NotNull(app.Ui(() => App.MenuItem(app.Main, 0, "mtsMenuMergeGetMVals")));
+                Assert.NotNull(app.Ui(() => App.ToolItem(app.Main, "ptcMergeGetMVals")));
             }
         }
 
@@ -86,10 +69,10 @@ namespace AchatOC.Tests
             using (App app = new App("COM22"))
             {
                 Form list;
-                app.Click(m => ToolItem(m, "ptcFetchSampleList"));
+                app.Click(m => App.ToolItem(m, "ptcFetchSampleList"));
                 list = app.WaitFor(f => f is FormDocSampleList);
 
-                app.Click(m => ToolItem(m, "ptcMergeGetMVals"));
+                app.Click(m => App.ToolItem(m, "ptcMergeGetMVals"));
                 string[][] inflow = Cells(app, app.WaitFor(f => f is FormDocMeasVals && f.Text.EndsWith("INFLOW")));
                 double dFactor = new CMathBOD().CalculateBSB(20.0, 1.0, 510, 250, 0);
                 Assert.Equal(new[] { "0.0", "0.0" }, Row(inflow, "0", "0").Skip(2).Take(2));
@@ -102,7 +85,7 @@ namespace AchatOC.Tests
                     DataGridView dgv = App.Controls(list).OfType<DataGridView>().First();
                     dgv.CurrentCell = dgv.Rows[2].Cells[0];
                 });
-                app.Click(m => MenuItem(m, 0, "mtsMenuMergeGetMVals"));
+                app.Click(m => App.MenuItem(m, 0, "mtsMenuMergeGetMVals"));
                 string[][] pressure = Cells(app, app.WaitFor(f => f is FormDocMeasVals && f.Text.EndsWith("PRESSURE")));
                 Assert.Equal("16", Row(pressure, "4", "14400")[2]);
                 Assert.Equal("1", Row(pressure, "M1", "30")[2]);
@@ -111,7 +94,7 @@ namespace AchatOC.Tests
                 // Without the device the values can't be fetched.
                 controller.Dispose();
                 app.Ui(() => list.Activate());
-                app.Click(m => ToolItem(m, "ptcMergeGetMVals"));
+                app.Click(m => App.ToolItem(m, "ptcMergeGetMVals"));
                 Assert.Contains("could not be loaded from the device", app.CloseMessageBox());
             }
         }
@@ -122,11 +105,11 @@ namespace AchatOC.Tests
             using (new Controller("COM23"))
             using (App app = new App("COM23"))
             {
-                string[][] cells = Cells(app, OpenSampleFile(app, m_strSampleFile));
+                string[][] cells = Cells(app, app.OpenSampleFile(m_strSampleFile));
                 Assert.Equal("FILESAMPLE", Row(cells, "Sample:", "FILESAMPLE")[1]);
                 Assert.Equal(new[] { "28.2", "14.1" }, Row(cells, "2", "2880").Skip(2).Take(2));
 
-                app.Click(m => MenuItem(m, 0, "mtsMenuOpen"));
+                app.Click(m => App.MenuItem(m, 0, "mtsMenuOpen"));
                 app.AnswerFileDialog(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xunit.runner.json"));
                 Assert.Contains("could not be read", app.CloseMessageBox());
             }
@@ -139,13 +122,10 @@ namespace AchatOC.Tests
             using (new Controller("COM24"))
             using (App app = new App("COM24"))
             {
-                OpenSampleFile(app, m_strSampleFile);
-                app.Click(m => ToolItem(m, "ptcMergeSave"));
+                app.OpenSampleFile(m_strSampleFile);
+                app.Click(m => App.ToolItem(m, "ptcMergeSave"));
                 app.AnswerFileDialog(strCsv);
-                for (int i = 0; i < 100 && !File.Exists(strCsv); i++)
-                {
-                    System.Threading.Thread.Sleep(50);
-                }
+                App.Until(() => File.Exists(strCsv), 5);
             }
             string[] lines = File.ReadAllLines(strCsv);
             File.Delete(strCsv);
@@ -161,14 +141,10 @@ namespace AchatOC.Tests
             using (new Controller("COM25"))
             using (App app = new App("COM25"))
             {
-                OpenSampleFile(app, m_strSampleFile);
-                app.Click(m => ToolItem(m, "ptcMergeCopy"));
+                app.OpenSampleFile(m_strSampleFile);
+                app.Click(m => App.ToolItem(m, "ptcMergeCopy"));
                 string strText = "";
-                for (int i = 0; i < 100 && !strText.Contains("2880"); i++)
-                {
-                    System.Threading.Thread.Sleep(50);
-                    strText = app.Ui(() => Clipboard.GetText());
-                }
+                App.Until(() => (strText = app.Ui(() => Clipboard.GetText())).Contains("2880"), 5);
                 Assert.Contains("Sample:\tFILESAMPLE\t", strText);
                 Assert.Contains("2\t2880\t28.2\t14.1\t" + Environment.NewLine, strText);
             }
@@ -182,7 +158,7 @@ namespace AchatOC.Tests
             using (App app = new App("COM26"))
             {
                 app.Ui(() => Properties.Settings.Default.strLastCOMPort = ports.LastOrDefault() ?? "COM26");
-                app.Click(m => MenuItem(m, 1, "mtsMenuInterface"));
+                app.Click(m => App.MenuItem(m, 1, "mtsMenuInterface"));
                 if (ports.Length == 0)
                 {
                     Assert.Contains("No serial port", app.CloseMessageBox());
@@ -213,7 +189,7 @@ namespace AchatOC.Tests
             using (new Controller("COM27"))
             using (App app = new App("COM27"))
             {
-                app.Click(m => MenuItem(m, 2, "mtsMenuAbout"));
+                app.Click(m => App.MenuItem(m, 2, "mtsMenuAbout"));
                 Form about = app.WaitFor(f => f is FormAbout);
                 Assert.Equal("AchatOC", App.Field<Label>(about, "lblProductName").Text);
                 Assert.EndsWith(" 1.0.0.0", App.Field<Label>(about, "lblVersion").Text);
@@ -236,7 +212,7 @@ namespace AchatOC.Tests
             using (App app = new App("COM28"))
             {
                 app.Ui(() => Properties.Settings.Default.strLastCOMPort = "COM29");
-                app.Click(m => MenuItem(m, 0, "mtsMenuExit"));
+                app.Click(m => App.MenuItem(m, 0, "mtsMenuExit"));
                 Assert.True(app.Ended());
                 Properties.Settings.Default.strLastCOMPort = "";
                 Properties.Settings.Default.Reload();
