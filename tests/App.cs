@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -44,6 +45,33 @@ namespace AchatOC.Tests
                 StartMessage = CloseMessageBox();
             }
             Main = (Form1)WaitFor(f => f is Form1 && f.Visible);
+        }
+
+        /// <summary>
+        /// Runs WinForms code outside the program on the shared UI thread, so that no other thread
+        /// becomes Mono's first UI thread; waits for it and throws what it throws.
+        /// </summary>
+        public static void OnUiThread(Action action)
+        {
+            Exception error = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            m_uiQueue.Add(() =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                done.Set();
+            });
+            done.WaitOne();
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
         }
 
         /// <summary>

@@ -115,32 +115,36 @@ namespace AchatOC.Tests
         [Fact]
         public void DrawDataGridView_ReturnsTrueExactlyWhileRowsRemain()
         {
-            foreach (int nRows in new[] { 0, 1, 300 })
+            // Controls made on this thread would make it Mono's first UI thread.
+            App.OnUiThread(() =>
             {
-                DataGridView dgv = new DataGridView { ColumnCount = 2, AllowUserToAddRows = false };
-                for (int i = 0; i < nRows; i++)
+                foreach (int nRows in new[] { 0, 1, 300 })
                 {
-                    dgv.Rows.Add(i.ToString(), "value");
-                }
-                PrintDocument doc = new PrintDocument();
-                CDataGridViewPrinter printer = new CDataGridViewPrinter(dgv, doc, false, true, "Title",
-                    new Font("Arial", 12, FontStyle.Bold), Color.Black, true);
-                int nPages = 0;
-                using (Bitmap bmp = new Bitmap(850, 1100))
-                using (Graphics g = Graphics.FromImage(bmp))
-                {
-                    bool bMore;
-                    do
+                    DataGridView dgv = new DataGridView { ColumnCount = 2, AllowUserToAddRows = false };
+                    for (int i = 0; i < nRows; i++)
                     {
-                        bMore = printer.DrawDataGridView(g);
-                        nPages++;
-                        Assert.Equal(App.Field<int>(printer, "m_nCurRow") < nRows, bMore);
+                        dgv.Rows.Add(i.ToString(), "value");
                     }
-                    while (bMore && nPages < 100);
+                    PrintDocument doc = new PrintDocument();
+                    CDataGridViewPrinter printer = new CDataGridViewPrinter(dgv, doc, false, true, "Title",
+                        new Font("Arial", 12, FontStyle.Bold), Color.Black, true);
+                    int nPages = 0;
+                    using (Bitmap bmp = new Bitmap(850, 1100))
+                    using (Graphics g = Graphics.FromImage(bmp))
+                    {
+                        bool bMore;
+                        do
+                        {
+                            bMore = printer.DrawDataGridView(g);
+                            nPages++;
+                            Assert.Equal(App.Field<int>(printer, "m_nCurRow") < nRows, bMore);
+                        }
+                        while (bMore && nPages < 100);
+                    }
+                    Assert.Equal(nRows, App.Field<int>(printer, "m_nCurRow"));
+                    Assert.Equal(nRows > 100, nPages > 1);
                 }
-                Assert.Equal(nRows, App.Field<int>(printer, "m_nCurRow"));
-                Assert.Equal(nRows > 100, nPages > 1);
-            }
+            });
         }
     }
 }
