@@ -27,9 +27,11 @@ namespace AchatOC
 
         private int m_nCurRow;
         private int m_nPageNumber;
-        // The visible columns in display order and their printed widths, from the first page.
+        // The visible columns in display order, their printed widths and the cell font, from the
+        // first page.
         private List<DataGridViewColumn> m_columns;
         private List<float> m_widths;
+        private Font m_fontCell;
 
         public CDataGridViewPrinter(DataGridView dgv, PrintDocument printDoc, bool bCenterOnPage,
                                     bool bWithTitle, string strTitle, Font fontTitle, Color colorTitle,
@@ -71,28 +73,33 @@ namespace AchatOC
             float fRowHeight = font.GetHeight(g) + 4;
 
             // Each column as wide as on screen (a pixel taken as 1/96 inch) or as its widest text
-            // in print, measured once for all pages of a run.
+            // in print, measured once for all pages of a run. A table wider than the page is
+            // shrunk with its text and measured again, as text doesn't shrink in proportion.
             if (m_nPageNumber == 0)
             {
                 m_columns = m_dgv.Columns.Cast<DataGridViewColumn>().Where(col => col.Visible)
                                  .OrderBy(col => col.DisplayIndex).ToList();
-                m_widths = new List<float>();
-                foreach (DataGridViewColumn col in m_columns)
+                float fScale = 1.0f;
+                do
                 {
-                    float fColWidth = col.Width * fUnit * 100 / 96;
-                    foreach (DataGridViewRow row in m_dgv.Rows)
+                    m_fontCell = new Font(font.FontFamily, font.Size * fScale, font.Style, font.Unit);
+                    m_widths = new List<float>();
+                    foreach (DataGridViewColumn col in m_columns)
                     {
-                        fColWidth = Math.Max(fColWidth, g.MeasureString(CellText(row, col), font).Width + 4);
+                        float fColWidth = col.Width * fUnit * 100 / 96 * fScale;
+                        foreach (DataGridViewRow row in m_dgv.Rows)
+                        {
+                            fColWidth = Math.Max(fColWidth, g.MeasureString(CellText(row, col), m_fontCell).Width + 4);
+                        }
+                        m_widths.Add(fColWidth);
                     }
-                    m_widths.Add(fColWidth);
+                    fScale *= Math.Min(1.0f, fWidth / m_widths.Sum());
                 }
+                while (m_widths.Sum() > fWidth);
             }
-            // Shrunk to the page if the table is wider.
-            float fTableWidth = m_widths.Sum();
-            float fScale = Math.Min(1.0f, fWidth / fTableWidth);
             if (m_bCenterOnPage)
             {
-                fLeft += (fWidth - fTableWidth * fScale) / 2;
+                fLeft += (fWidth - m_widths.Sum()) / 2;
             }
 
             m_nPageNumber++;
@@ -116,7 +123,7 @@ namespace AchatOC
 
             if (m_dgv.ColumnHeadersVisible)
             {
-                DrawRow(g, font, fLeft, fY, fRowHeight, fScale, col => col.HeaderText);
+                DrawRow(g, fLeft, fY, fRowHeight, col => col.HeaderText);
                 fY += fRowHeight;
             }
 
@@ -127,7 +134,7 @@ namespace AchatOC
                 DataGridViewRow row = m_dgv.Rows[m_nCurRow];
                 if (row.Visible)
                 {
-                    DrawRow(g, font, fLeft, fY, fRowHeight, fScale, col => CellText(row, col));
+                    DrawRow(g, fLeft, fY, fRowHeight, col => CellText(row, col));
                     fY += fRowHeight;
                     nRowsOnPage++;
                 }
@@ -142,15 +149,14 @@ namespace AchatOC
             return Convert.ToString(row.Cells[col.Index].FormattedValue);
         }
 
-        private void DrawRow(Graphics g, Font font, float fLeft, float fY, float fRowHeight, float fScale,
-                             Func<DataGridViewColumn, string> cellText)
+        private void DrawRow(Graphics g, float fLeft, float fY, float fRowHeight, Func<DataGridViewColumn, string> cellText)
         {
             float fX = fLeft;
             for (int i = 0; i < m_columns.Count; i++)
             {
-                RectangleF cell = new RectangleF(fX, fY, m_widths[i] * fScale, fRowHeight);
+                RectangleF cell = new RectangleF(fX, fY, m_widths[i], fRowHeight);
                 g.DrawRectangle(Pens.Gray, cell.X, cell.Y, cell.Width, cell.Height);
-                g.DrawString(cellText(m_columns[i]), font, Brushes.Black, new RectangleF(cell.X + 2, cell.Y + 2, cell.Width - 4, cell.Height - 2), m_sfCell);
+                g.DrawString(cellText(m_columns[i]), m_fontCell, Brushes.Black, new RectangleF(cell.X + 2, cell.Y + 2, cell.Width - 4, cell.Height - 2), m_sfCell);
                 fX += cell.Width;
             }
         }

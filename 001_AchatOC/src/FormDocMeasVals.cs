@@ -665,8 +665,10 @@ namespace AchatOC
             // inch margins on every side.
             printDoc.DefaultPageSettings = setupdialog.PrinterSettings.DefaultPageSettings;
             printDoc.DefaultPageSettings.Margins = new Margins(40, 40, 40, 40);
-            // A new printer object is built on each call, so every print or preview starts from
-            // the first row.
+            // A new printer object and print controller are set on each call, so every print or
+            // preview starts from the first row, and a print after a preview goes to the printer
+            // (Mono's preview leaves its own controller on the document).
+            printDoc.PrintController = new StandardPrintController();
             m_dgvPrinter = new CDataGridViewPrinter(dgvMeasVals, printDoc, false, true,
                     Program.g_resMan.GetString("strDocMeasValsCaption"),
                     new Font("Arial", 12, FontStyle.Bold, GraphicsUnit.Point), Color.Black, true);
