@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -139,6 +140,32 @@ namespace AchatOC.Tests
             Click(m => MenuItem(m, 0, "mtsMenuOpen"));
             AnswerFileDialog(strFile);
             return WaitFor(f => f is FormDocMeasVals);
+        }
+
+        /// <summary>
+        /// Moves the pointer to pt in the control and hands on the window messages that Mono's X11
+        /// driver makes of mouse buttons (each message with its wParam) as X does: to the innermost
+        /// control under the pointer, with its client point, or the screen point for the
+        /// non-client messages (below 0x200).
+        /// </summary>
+        public void Mouse(Control control, Point pt, params int[] msgsAndWParams)
+        {
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            Point screen = Ui(() => Cursor.Position = control.PointToScreen(pt));
+            for (int i = 0; i < msgsAndWParams.Length; i += 2)
+            {
+                int nMsg = msgsAndWParams[i], nWParam = msgsAndWParams[i + 1];
+                Ui(() =>
+                {
+                    Control target = control, child;
+                    while ((child = target.GetChildAtPoint(target.PointToClient(screen), GetChildAtPointSkip.Invisible)) != null)
+                    {
+                        target = child;
+                    }
+                    Point at = nMsg < 0x200 ? screen : target.PointToClient(screen);
+                    wndProc.Invoke(target, new object[] { Message.Create(target.Handle, nMsg, (IntPtr)nWParam, (IntPtr)((at.Y << 16) | at.X)) });
+                });
+            }
         }
 
         public string CloseMessageBox()

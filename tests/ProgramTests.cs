@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
@@ -15,6 +16,9 @@ namespace AchatOC.Tests
     public class ProgramTests
     {
         private static readonly string m_strSampleFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "sample.oxt");
+
+        private const int WM_NCLBUTTONDOWN = 0xA1, WM_NCLBUTTONUP = 0xA2, HTCAPTION = 2;
+        private const int WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, WM_LBUTTONDBLCLK = 0x203;
 
         private static string[][] Cells(App app, Form form)
         {
@@ -72,7 +76,11 @@ namespace AchatOC.Tests
                 app.Click(m => App.ToolItem(m, "ptcFetchSampleList"));
                 list = app.WaitFor(f => f is FormDocSampleList);
 
-                app.Click(m => App.ToolItem(m, "ptcMergeGetMVals"));
+                // A double-click on the current row, as Mono receives it from the mouse.
+                DataGridView dgvList = App.Controls(list).OfType<DataGridView>().First();
+                Rectangle cell = app.Ui(() => dgvList.GetCellDisplayRectangle(0, 0, false));
+                Assert.Equal(0, app.Ui(() => dgvList.CurrentCell.RowIndex));
+                app.Mouse(dgvList, cell.Location + new Size(5, 5), WM_LBUTTONDOWN, 1, WM_LBUTTONUP, 0, WM_LBUTTONDBLCLK, 1, WM_LBUTTONUP, 0);
                 string[][] inflow = Cells(app, app.WaitFor(f => f is FormDocMeasVals && f.Text.EndsWith("INFLOW")));
                 double dFactor = new CMathBOD().CalculateBSB(20.0, 1.0, 510, 250, 0);
                 Assert.Equal(new[] { "0.0", "0.0" }, Row(inflow, "0", "0").Skip(2).Take(2));
@@ -96,6 +104,32 @@ namespace AchatOC.Tests
                 app.Ui(() => list.Activate());
                 app.Click(m => App.ToolItem(m, "ptcMergeGetMVals"));
                 Assert.Contains("could not be loaded from the device", app.CloseMessageBox());
+            }
+        }
+
+        [Fact]
+        public void MainToolbar_HoldsTheToolsOfTheActiveChild()
+        {
+            using (new Controller("COM30"))
+            using (App app = new App("COM30"))
+            {
+                Func<string[]> tools = () => app.Ui(() => app.Main.Controls.OfType<ToolStrip>().Single(t => !(t is MenuStrip))
+                                                                .Items.Cast<ToolStripItem>().Select(i => i.Name).ToArray());
+                string[] listTools = { "ptcFetchSampleList", "ptcOpen", "ptcMergeGetMVals" };
+                app.Click(m => App.ToolItem(m, "ptcFetchSampleList"));
+                Form list = app.WaitFor(f => f is FormDocSampleList);
+                Form values = app.OpenSampleFile(m_strSampleFile);
+                Assert.True(App.Until(() => tools().Contains("ptcMergeSave") && !tools().Contains("ptcMergeGetMVals")));
+
+                // Closed as by its close box.
+                app.Ui(() => values.Close());
+                Assert.True(App.Until(() => tools().SequenceEqual(listTools), 5), string.Join(", ", tools()));
+
+                // The list activated by a click on its title bar.
+                app.OpenSampleFile(m_strSampleFile);
+                app.Mouse(list, new Point(40, -8), WM_NCLBUTTONDOWN, HTCAPTION, WM_NCLBUTTONUP, HTCAPTION);
+                Assert.True(App.Until(() => app.Ui(() => app.Main.ActiveMdiChild) == list, 5));
+                Assert.True(App.Until(() => tools().SequenceEqual(listTools), 5), string.Join(", ", tools()));
             }
         }
 

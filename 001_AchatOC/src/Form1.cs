@@ -173,10 +173,17 @@ namespace AchatOC
         }
 
         /// <summary>
-        /// The print dialog is the framework's modal window that opens after SetPrintDialogTitle.
+        /// Mono raises MdiChildActivate when a child is shown, but not when a child is activated by
+        /// its title bar or the active child closes, so the merged toolbar follows ActiveMdiChild
+        /// here. The print dialog is the framework's modal window that opens after
+        /// SetPrintDialogTitle.
         /// </summary>
         private void Application_Idle(object sender, EventArgs e)
         {
+            if ((ActiveMdiChild as IChildForm)?.ChildToolStrip != m_tstMerged)
+            {
+                Form1_MdiChildActivate(this, EventArgs.Empty);
+            }
             if (!SetPrintDialogTitle)
             {
                 return;

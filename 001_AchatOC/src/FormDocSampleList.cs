@@ -47,6 +47,7 @@ namespace AchatOC
 			this.dgvSampleList.RowHeadersVisible = false;
 			this.dgvSampleList.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
 			this.dgvSampleList.EditMode = DataGridViewEditMode.EditProgrammatically;
+			this.dgvSampleList.ReadOnly = true;
 			this.dgvSampleList.AllowUserToResizeRows = false;
 			this.dgvSampleList.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			this.dgvSampleList.MultiSelect = false;
