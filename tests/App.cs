@@ -127,9 +127,14 @@ namespace AchatOC.Tests
             return ((ToolStripMenuItem)main.MainMenuStrip.Items[nMenu]).DropDownItems[strName];
         }
 
+        public static ToolStrip ToolBar(Form1 main)
+        {
+            return main.Controls.OfType<ToolStrip>().Single(t => !(t is MenuStrip));
+        }
+
         public static ToolStripItem ToolItem(Form1 main, string strName)
         {
-            return main.Controls.OfType<ToolStrip>().Single(t => !(t is MenuStrip)).Items[strName];
+            return ToolBar(main).Items[strName];
         }
 
         /// <summary>

@@ -113,8 +113,7 @@ namespace AchatOC.Tests
             using (new Controller("COM30"))
             using (App app = new App("COM30"))
             {
-                Func<string[]> tools = () => app.Ui(() => app.Main.Controls.OfType<ToolStrip>().Single(t => !(t is MenuStrip))
-                                                                .Items.Cast<ToolStripItem>().Select(i => i.Name).ToArray());
+                Func<string[]> tools = () => app.Ui(() => App.ToolBar(app.Main).Items.Cast<ToolStripItem>().Select(i => i.Name).ToArray());
                 string[] listTools = { "ptcFetchSampleList", "ptcOpen", "ptcMergeGetMVals" };
                 app.Click(m => App.ToolItem(m, "ptcFetchSampleList"));
                 Form list = app.WaitFor(f => f is FormDocSampleList);
