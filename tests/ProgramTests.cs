@@ -141,6 +141,20 @@ namespace AchatOC.Tests
                 string[][] cells = Cells(app, app.OpenSampleFile(m_strSampleFile));
                 Assert.Equal("FILESAMPLE", Row(cells, "Sample:", "FILESAMPLE")[1]);
                 Assert.Equal(new[] { "28.2", "14.1" }, Row(cells, "2", "2880").Skip(2).Take(2));
+                // "nein" in the GLP and auto temperature lines.
+                Assert.Equal("Off", Row(cells, "GLP:", "Off")[4]);
+
+                // A pressure file with CR LF line ends and its snapshots.
+                string strFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".oxt");
+                File.WriteAllText(strFile, string.Join("\r\n", "QUALAREL ACHAT OC 1.10/3/240", "POND", "3", "CAL", "02.12.2026",
+                    "02.12.2026", "off", "0", "4", "14.12.2026", "no", "0", "10:00", "1", "off", "0", "1", "10031", "0\t0", "60\t4",
+                    "30\t1", "90\t3", "", ""));
+                app.Click(m => App.MenuItem(m, 0, "mtsMenuOpen"));
+                app.AnswerFileDialog(strFile);
+                cells = Cells(app, app.WaitFor(f => f is FormDocMeasVals && f.Text.EndsWith("POND")));
+                File.Delete(strFile);
+                Assert.Equal("4", Row(cells, "1", "3600")[2]);
+                Assert.Equal("3", Row(cells, "M2", "90")[2]);
 
                 app.Click(m => App.MenuItem(m, 0, "mtsMenuOpen"));
                 app.AnswerFileDialog(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xunit.runner.json"));

@@ -62,9 +62,9 @@ namespace AchatOC
                         Int32.Parse(strDateStop[1]), Int32.Parse(strDateStop[0]));
 
                 sampleRec.m_bGLP = false;
-                // "ein" or "on" anywhere in the line counts as enabled, and any line containing
-                // "on" matches.
-                if (strVersion[6].Contains("ein") || strVersion[6].Contains("on"))
+                // "ein" or "on" anywhere in the line counts as enabled, but not the "ein" of
+                // "nein", and any line containing "on" matches.
+                if ((strVersion[6].Contains("ein") && !strVersion[6].Contains("nein")) || strVersion[6].Contains("on"))
                 {
                     sampleRec.m_bGLP = true;
                 }
@@ -132,7 +132,7 @@ namespace AchatOC
                 if (sampleRec.m_byRoutine != 3)
                 {
                     sampleRec.m_bAutoTemp = false;
-                    if (strVersion[14 + nOffset].Contains("ein") || strVersion[14 + nOffset].Contains("on"))
+                    if ((strVersion[14 + nOffset].Contains("ein") && !strVersion[14 + nOffset].Contains("nein")) || strVersion[14 + nOffset].Contains("on"))
                     {
                         sampleRec.m_bAutoTemp = true;
                     }
@@ -196,10 +196,10 @@ namespace AchatOC
                         nOffset++;
                     }
 
-                    // Routine 3 rows are read until the first empty line. A file that doesn't end
-                    // with an empty line runs past the array and lands in the catch, so the import
-                    // returns false. Lines ending in '\r' are never equal to "".
-                    while (strVersion[18 + nSnapshots + i + nOffset] != "")
+                    // Routine 3 rows are read until the first empty line, a lone '\r' included. A
+                    // file that doesn't end with an empty line runs past the array and lands in the
+                    // catch, so the import returns false.
+                    while (strVersion[18 + nSnapshots + i + nOffset].TrimEnd('\r') != "")
                     {
                         string[] strSnapshot = strVersion[18 + nSnapshots + i + nOffset].Split('\t');
                         measVal = new CMeasVal();
