@@ -56,8 +56,18 @@ namespace AchatOC.Tests
                 Assert.Equal("Form1", app.Main.Name);
                 Assert.True(app.Main.IsMdiContainer);
 
-                app.Click(m => App.MenuItem(m, 0, "mtsMenuFetchSampleList"));
-                Form list = app.WaitFor(f => f is FormDocSampleList);
+                // As .NET checks under a debugger: the worker thread touches no window.
+                Form list;
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    app.Click(m => App.MenuItem(m, 0, "mtsMenuFetchSampleList"));
+                    list = app.WaitFor(f => f is FormDocSampleList);
+                }
+                finally
+                {
+                    Control.CheckForIllegalCrossThreadCalls = false;
+                }
 
                 Assert.Equal(new[] { "INFLOW", "OUTFLOW", "PRESSURE" }, Cells(app, list).Select(r => r[0]));
                 Assert.Equal(new[] { "001", "Yes", "BOD batch, 7200 min", "2" }, Cells(app, list)[0].Skip(1).Where((c, i) => i != 1));

@@ -107,6 +107,7 @@ namespace AchatOC {
 			}
 
 			m_bBusy = true;
+			UseWaitCursor = true;
 
 			spbProgress.Value = 0;
 
@@ -129,6 +130,7 @@ namespace AchatOC {
 			}
 
 			m_bBusy = true;
+			UseWaitCursor = true;
 
 			// Stale arguments from an earlier command are dropped. Index 0 is the sample name,
 			// index 1 the serial number.
@@ -156,6 +158,7 @@ namespace AchatOC {
 			}
 
 			m_bBusy = true;
+			UseWaitCursor = true;
 
 			m_lstrData.Clear();
 			m_lstrData.Add(strSampleName);
@@ -188,8 +191,6 @@ namespace AchatOC {
 			// sets 0. The completion handler maps anything but 0 to Abort.
 			e.Result = (long)255;
 
-			UseWaitCursor = true;
-
 			// welches Kommando wird ausgeführt?
 			switch (m_devCmd) {
 				case EDeviceCommand.DEV_FETCH_SAMPLELIST:
@@ -199,8 +200,6 @@ namespace AchatOC {
 						m_lulData.Clear();
 						m_lulData.Add((ulong)iErrorcode);
 
-						// Clean und retour
-						UseWaitCursor = false;
 						return;
 					}
 
@@ -220,8 +219,6 @@ namespace AchatOC {
 						// arguments.
 						m_lulData.Add((ulong)20);
 
-						// Clean und retour
-						UseWaitCursor = false;
 						return;
 					}
 
@@ -229,8 +226,6 @@ namespace AchatOC {
 						m_lulData.Clear();
 						m_lulData.Add((ulong)iErrorcode);
 
-						// Clean und retour
-						UseWaitCursor = false;
 						return;
 					}
 
@@ -246,8 +241,6 @@ namespace AchatOC {
 						m_lulData.Clear();
 						m_lulData.Add((ulong)20);
 
-						// Clean und retour
-						UseWaitCursor = false;
 						return;
 					}
 
@@ -255,8 +248,6 @@ namespace AchatOC {
 						m_lulData.Clear();
 						m_lulData.Add((ulong)iErrorcode);
 
-						// Clean und retour
-						UseWaitCursor = false;
 						return;
 					}
 
@@ -268,17 +259,12 @@ namespace AchatOC {
 
 				// NONE ends as Abort and leaves DataUL unchanged.
 				default:
-					// Clean und retour
-					UseWaitCursor = false;
 					return;
 			}
 
 			#region Works
 
 			e.Result = (long)0;
-
-			// Clean und retour
-			UseWaitCursor = false;
 
 			#endregion
 		}
@@ -298,6 +284,7 @@ namespace AchatOC {
 			}
 
 			m_bBusy = false;
+			UseWaitCursor = false;
 
 			Close();
 		}
