@@ -176,6 +176,7 @@ namespace AchatOC.Tests
         public void SaveAsCsv_WritesTheMeasuredValues()
         {
             string strCsv = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            string strCsvOutflow = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
             using (new Controller("COM24"))
             using (App app = new App("COM24"))
             {
@@ -183,13 +184,30 @@ namespace AchatOC.Tests
                 app.Click(m => App.ToolItem(m, "ptcMergeSave"));
                 app.AnswerFileDialog(strCsv);
                 App.Until(() => File.Exists(strCsv), 5);
+
+                // OUTFLOW's first head holds one value less than its second.
+                app.Click(m => App.ToolItem(m, "ptcFetchSampleList"));
+                Form list = app.WaitFor(f => f is FormDocSampleList);
+                app.Ui(() =>
+                {
+                    DataGridView dgv = App.Controls(list).OfType<DataGridView>().First();
+                    dgv.CurrentCell = dgv.Rows[1].Cells[0];
+                });
+                app.Click(m => App.MenuItem(m, 0, "mtsMenuMergeGetMVals"));
+                app.WaitFor(f => f is FormDocMeasVals && f.Text.EndsWith("OUTFLOW"));
+                app.Click(m => App.MenuItem(m, 0, "mtsMenuMergeSave"));
+                app.AnswerFileDialog(strCsvOutflow);
+                App.Until(() => File.Exists(strCsvOutflow), 5);
             }
             string[] lines = File.ReadAllLines(strCsv);
+            string[] linesOutflow = File.ReadAllLines(strCsvOutflow);
             File.Delete(strCsv);
+            File.Delete(strCsvOutflow);
             Assert.StartsWith("QUALAREL ACHAT OC;Version;1.0.0.0;0;7200;", lines[0]);
             Assert.StartsWith("SampleName;FILESAMPLE;;CurDate;", lines[2]);
             Assert.Contains(";Head;1;2;", lines);
             Assert.Contains("2;2880;28.2;14.1;", lines);
+            Assert.Matches("^5;18000;;[0-9.]+;$", linesOutflow.Single(l => l.StartsWith("5;")));
         }
 
         [Fact]

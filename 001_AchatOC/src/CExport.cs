@@ -275,8 +275,8 @@ namespace AchatOC
                 strRow += ((double)i * sampleRec.m_dInterval).ToString() + ";";
                 foreach (CHeadRecord hr in sampleRec.m_lHeadRecords)
                 {
-                    // A head with fewer values than the row index gets no cell at all, not an
-                    // empty one, so later heads on that row move one column to the left.
+                    // A head with fewer values than the row index gets an empty cell, so later
+                    // heads on that row stay under their own column.
                     if (hr.m_ldMValsCalc.Count > i)
                     {
                         // Pressure values use no decimals. A mg/l value below 99.95 gets one
@@ -305,6 +305,10 @@ namespace AchatOC
                             }
                         }
                         strRow += strMeasVal + ";";
+                    }
+                    else
+                    {
+                        strRow += ";";
                     }
                 }
                 strRow += Environment.NewLine;
