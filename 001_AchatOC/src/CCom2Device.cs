@@ -41,6 +41,7 @@ namespace AchatOC
                     return false;
                 }
                 DialogResult nDlgResult = fCom2Device.ShowDialog();
+                fCom2Device.Dispose();
                 // An empty DataUL means no result code was produced, so the output is left as
                 // cleared.
                 if (fCom2Device.DataUL.Count < 1)
@@ -83,6 +84,7 @@ namespace AchatOC
                     return false;
                 }
                 DialogResult nDlgResult = fCom2Device.ShowDialog();
+                fCom2Device.Dispose();
                 if (fCom2Device.DataUL.Count < 1)
                 {
                     return false;
@@ -122,6 +124,7 @@ namespace AchatOC
                     return false;
                 }
                 DialogResult nDlgResult = fCom2Device.ShowDialog();
+                fCom2Device.Dispose();
                 if (fCom2Device.DataUL.Count < 1)
                 {
                     return false;

@@ -166,6 +166,7 @@ namespace AchatOC
                 PrintPreviewDialog ppDlg = new PrintPreviewDialog();
                 ppDlg.Document = printDoc;
                 ppDlg.ShowDialog();
+                ppDlg.Dispose();
             }
         }
 
@@ -194,6 +195,7 @@ namespace AchatOC
                 PrintPreviewDialog ppDlg = new PrintPreviewDialog();
                 ppDlg.Document = printDoc;
                 ppDlg.ShowDialog();
+                ppDlg.Dispose();
             }
         }
 
@@ -558,22 +560,24 @@ namespace AchatOC
                 }
                 try
                 {
-                    System.IO.StreamWriter swExport = new System.IO.StreamWriter(fileDialog.FileName);
-                    using (new CHourGlass())
+                    using (System.IO.StreamWriter swExport = new System.IO.StreamWriter(fileDialog.FileName))
                     {
-                        // The CSV text comes from m_curSampleRec through the export routine, not
-                        // from the grid cells. The saved file can therefore differ from the
-                        // displayed table.
-                        if (!Program.g_export.SampleRec2CSV(ref strCSVText, m_curSampleRec))
+                        using (new CHourGlass())
                         {
-                            MessageBox.Show(Program.g_resMan.GetString("strErrFileSave"),
-                                Program.g_resMan.GetString("strMsgBoxError"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                            return;
+                            // The CSV text comes from m_curSampleRec through the export routine, not
+                            // from the grid cells. The saved file can therefore differ from the
+                            // displayed table.
+                            if (!Program.g_export.SampleRec2CSV(ref strCSVText, m_curSampleRec))
+                            {
+                                MessageBox.Show(Program.g_resMan.GetString("strErrFileSave"),
+                                    Program.g_resMan.GetString("strMsgBoxError"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                return;
+                            }
                         }
+                        swExport.Write(strCSVText);
+                        swExport.Flush();
+                        swExport.Close();
                     }
-                    swExport.Write(strCSVText);
-                    swExport.Flush();
-                    swExport.Close();
                 }
                 catch (Exception e)
                 {
@@ -607,12 +611,13 @@ namespace AchatOC
                     }
                 }
 
-                // Any exception here leaves the clipboard as it was and shows no message.
+                // Any exception here leaves the clipboard as it was and shows its message.
                 Clipboard.SetText(strCBTextBldr.ToString());
             }
             catch (Exception e)
             {
-                string strRem = e.Message;
+                MessageBox.Show(e.Message, Program.g_resMan.GetString("strMsgBoxError"),
+                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 
