@@ -35,10 +35,13 @@ namespace DalroZo
             m_nCurBaudrate_Baud = 0;
             m_nBaudrateLimitForSendDelay_Baud = 0;
             CloseHandle( m_pSimpleSerial->m_hComm );
-            // Marks the port as closed so later calls see -1 rather than a released handle.
+            // Marks each handle as closed so later calls, a second Close among them, see -1
+            // rather than a released handle.
             m_pSimpleSerial->m_hComm = -1;
             CloseHandle( m_pSimpleSerial->m_hReadThread );
+            m_pSimpleSerial->m_hReadThread = -1;
             CloseHandle( m_pSimpleSerial->m_hStopEvent );
+            m_pSimpleSerial->m_hStopEvent = -1;
             m_pSimpleSerial->CloseAllWriteThreads();
         }
 
