@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using VallaTor;
 using Xunit;
 
@@ -60,24 +62,33 @@ namespace AchatOC.Tests
         }
 
         [Fact]
-        public void HeadRecordAndSnapshots_ReturnTheRawValuesInOrder()
+        public void HeadRecordAndSnapshots_ReturnTheRawValuesInOrder_WhateverTheLocale()
         {
-            using (new Controller("COM12"))
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
             {
-                CConnection con = new CConnection();
-                CHeadRecord hr = new CHeadRecord();
-                CListMVals lmv = new CListMVals();
-                int nErr = -1;
+                using (new Controller("COM12"))
+                {
+                    CConnection con = new CConnection();
+                    CHeadRecord hr = new CHeadRecord();
+                    CListMVals lmv = new CListMVals();
+                    int nErr = -1;
 
-                Assert.True(con.DEVOpenConnection("COM12"));
-                Assert.True(con.DEVGetHeadRecord(ref hr, ref nErr, "INFLOW", "10012"));
-                Assert.Equal("10012", hr.m_strSerNo);
-                Assert.Equal(new double[] { 800, 795, 790, 785, 780, 778 }, hr.m_ldMValsRaw);
+                    Assert.True(con.DEVOpenConnection("COM12"));
+                    Assert.True(con.DEVGetHeadRecord(ref hr, ref nErr, "OUTFLOW", "10022"));
+                    Assert.Equal("10022", hr.m_strSerNo);
+                    Assert.Equal(new double[] { 500, 496.5, 493, 490.5, 488, 486.5 }, hr.m_ldMValsRaw);
 
-                Assert.True(con.DEVGetSnapshots(ref lmv, ref nErr, "PRESSURE"));
-                con.DEVCloseConnection();
-                Assert.Equal(new[] { 30, 90 }, lmv.Select(mv => mv.m_nTimeElapsed_s));
-                Assert.Equal(new[] { 1001, 1003.25 }, lmv.Select(mv => mv.m_dValueRaw));
+                    Assert.True(con.DEVGetSnapshots(ref lmv, ref nErr, "PRESSURE"));
+                    con.DEVCloseConnection();
+                    Assert.Equal(new[] { 30, 90 }, lmv.Select(mv => mv.m_nTimeElapsed_s));
+                    Assert.Equal(new[] { 1001, 1003.25 }, lmv.Select(mv => mv.m_dValueRaw));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 

@@ -87,10 +87,10 @@ namespace AchatOC
                     {
                         sampleRec.m_nTimeFactor = 60;
                     }
-                    // The integer division truncates. Example: with a duration of 1000 and 7
+                    // The division keeps the fraction. Example: with a duration of 1000 and 7
                     // desired measurements, the time factor is 60 and the interval is 60000 / 7 =
-                    // 8571, not 8571.43.
-                    sampleRec.m_dInterval = sampleRec.m_nTimeFactor * sampleRec.m_nDuration_min / sampleRec.m_nMeasNumDesired;
+                    // 8571.43.
+                    sampleRec.m_dInterval = (double)sampleRec.m_nTimeFactor * sampleRec.m_nDuration_min / sampleRec.m_nMeasNumDesired;
                 }
 
                 if (sampleRec.m_byRoutine == 2)

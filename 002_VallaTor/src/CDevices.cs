@@ -121,9 +121,8 @@ namespace VallaTor
                             {
                                 sampleRec.m_nTimeFactor = 60; // min.
                             }
-                            // Integer division happens before assignment to the double, so the
-                            // fraction is lost, e.g. 60 * 7 / 4 gives 105, not 105.
-                            sampleRec.m_dInterval = sampleRec.m_nTimeFactor * sampleRec.m_nDuration_min /
+                            // The division keeps the fraction, e.g. 60 * 10 / 7 gives 85.71.
+                            sampleRec.m_dInterval = (double)sampleRec.m_nTimeFactor * sampleRec.m_nDuration_min /
                                 sampleRec.m_nMeasNumDesired;
                         }
 
@@ -215,9 +214,8 @@ namespace VallaTor
 
                     for (int j = 0; j < nValues; j++)
                     {
-                        // Parsed with the current culture, unlike the sample list which uses the
-                        // invariant culture.
-                        headRecord.m_ldMValsRaw.Add(double.Parse(strFields[j + 7]));
+                        // Parsed with the invariant culture, as the sample list is.
+                        headRecord.m_ldMValsRaw.Add(double.Parse(strFields[j + 7], CultureInfo.InvariantCulture));
                     }
                 }
                 catch (Exception e)
@@ -263,7 +261,7 @@ namespace VallaTor
 
                         mv.m_nTimeElapsed_s = int.Parse(strFields[j * 2 + 1]);
 
-                        mv.m_dValueRaw = double.Parse(strFields[j * 2 + 2]);
+                        mv.m_dValueRaw = double.Parse(strFields[j * 2 + 2], CultureInfo.InvariantCulture);
 
                         lmvSnapshots.Add(mv);
                     }
