@@ -138,13 +138,14 @@ namespace AchatOC.Tests
         }
 
         /// <summary>
-        /// File, Open sample file with strFile; returns the measured values window.
+        /// File, Open sample file with strFile; returns the measured values window it opens.
         /// </summary>
         public Form OpenSampleFile(string strFile)
         {
+            Form[] before = OpenForms();
             Click(m => MenuItem(m, 0, "mtsMenuOpen"));
             AnswerFileDialog(strFile);
-            return WaitFor(f => f is FormDocMeasVals);
+            return WaitFor(f => f is FormDocMeasVals && !before.Contains(f));
         }
 
         /// <summary>

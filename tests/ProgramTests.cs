@@ -159,9 +159,7 @@ namespace AchatOC.Tests
                 File.WriteAllText(strFile, string.Join("\r\n", "QUALAREL ACHAT OC 1.10/3/240", "POND", "3", "CAL", "02.12.2026",
                     "02.12.2026", "off", "0", "4", "14.12.2026", "no", "0", "10:00", "1", "off", "0", "1", "10031", "0\t0", "60\t4",
                     "30\t1", "90\t3", "", ""));
-                app.Click(m => App.MenuItem(m, 0, "mtsMenuOpen"));
-                app.AnswerFileDialog(strFile);
-                cells = Cells(app, app.WaitFor(f => f is FormDocMeasVals && f.Text.EndsWith("POND")));
+                cells = Cells(app, app.OpenSampleFile(strFile));
                 File.Delete(strFile);
                 Assert.Equal("4", Row(cells, "1", "3600")[2]);
                 Assert.Equal("3", Row(cells, "M2", "90")[2]);
