@@ -215,9 +215,9 @@ namespace AchatOC {
 					if (m_lstrData.Count < 2) {
 						// Rückgabe: Fehlerbehandlung
 						m_lulData.Clear();
-						// Fixed code 20 is reported when the caller stored fewer than two
+						// ERR_SEND is reported when the caller stored fewer than two
 						// arguments.
-						m_lulData.Add((ulong)20);
+						m_lulData.Add((ulong)EErrQUALAREL.ERR_SEND);
 
 						return;
 					}
@@ -239,7 +239,7 @@ namespace AchatOC {
 					if (m_lstrData.Count < 1) {
 						// Rückgabe: Fehlerbehandlung
 						m_lulData.Clear();
-						m_lulData.Add((ulong)20);
+						m_lulData.Add((ulong)EErrQUALAREL.ERR_SEND);
 
 						return;
 					}

@@ -1,4 +1,5 @@
 using System;
+using ZendaRio;
 
 namespace VallaTor
 {
@@ -75,7 +76,7 @@ namespace VallaTor
 
             if (!m_devices.DEVExtractSampleList(ref lstSampleRecs, strAnswer))
             {
-                nErrCode = 33;  // ERR_COM_BADFRAME
+                nErrCode = (int)EErrQUALAREL.ERR_PARSEDATA;
                 return false;
             }
 
@@ -113,7 +114,7 @@ namespace VallaTor
 
             if (!m_devices.DEVExtractHeadRecord(ref headRecord, ref strSampleNameExtracted, strAnswer))
             {
-                nErrCode = 33;  // ERR_COM_BADFRAME
+                nErrCode = (int)EErrQUALAREL.ERR_PARSEDATA;
                 return false;
             }
 
@@ -121,14 +122,14 @@ namespace VallaTor
             // another request.
             if (strSampleNameExtracted != strSampleName)
             {
-                nErrCode = 33;  // ERR_COM_BADFRAME
+                nErrCode = (int)EErrQUALAREL.ERR_PARSEDATA;
                 return false;
             }
 
             // Grep no relevant data from extracted serial no.
             if (!headRecord.m_strSerNo.Contains(strSerNoHead))
             {
-                nErrCode = 33;  // ERR_COM_BADFRAME
+                nErrCode = (int)EErrQUALAREL.ERR_PARSEDATA;
                 return false;
             }
             return true;
@@ -167,7 +168,7 @@ namespace VallaTor
 
             if (!m_devices.DEVExtractSnapshots(ref lmvSnapshots, strAnswer))
             {
-                nErrCode = 33;  // ERR_COM_BADFRAME
+                nErrCode = (int)EErrQUALAREL.ERR_PARSEDATA;
                 return false;
             }
 
@@ -196,7 +197,7 @@ namespace VallaTor
 
             if (!m_devices.DEVExtractType(ref adapterType, strAnswer))
             {
-                nErrCode = 10;  // ERR_NOK_DEV
+                nErrCode = (int)EErrQUALAREL.ERR_ADAPTER;
                 return false;
             }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Threading;
+using ZendaRio;
 
 
 namespace VallaTor
@@ -70,7 +71,7 @@ namespace VallaTor
         {
             if (!EnterV24Mode(sendMsg.m_strMarkerErr))
             {
-                nErrCode = 21; // ERR_M6_INIT
+                nErrCode = (int)EErrQUALAREL.ERR_ACTIVATE_V24_MODE;
                 return false;
             }
 
@@ -83,7 +84,7 @@ namespace VallaTor
 
             if (!SendAndReceive(ref strAnswer, "CLOC"))
             {
-                nErrCode = 22; // ERR_M6_LOGOFF
+                nErrCode = (int)EErrQUALAREL.ERR_DEACTIVATE_V24_MODE;
                 return false;
             }
 
@@ -107,13 +108,13 @@ namespace VallaTor
 
             if (!SendAndReceive(ref strAnswer, sendMsg.m_strMsg))
             {
-                nErrCode = 20; // ERR_COM_INIT
+                nErrCode = (int)EErrQUALAREL.ERR_SEND;
                 return false;
             }
 
             if (strAnswer.Contains(sendMsg.m_strMarkerErr))
             {
-                nErrCode = 20; // ERR_COM_INIT
+                nErrCode = (int)EErrQUALAREL.ERR_SEND;
                 return false;
             }
 
@@ -142,7 +143,7 @@ namespace VallaTor
                         nLenOwnCheckSum = strAnswer.Length - 11;
                         if (nLenOwnCheckSum < 0)
                         {
-                            nErrCode = 33; // ERR_COM_BADFRAME
+                            nErrCode = (int)EErrQUALAREL.ERR_PARSEDATA;
                             return false;
                         }
 
@@ -152,7 +153,7 @@ namespace VallaTor
 
                         if (nCheckSumReceived != nCheckSumCalculated)
                         {
-                            nErrCode = 32; // ERR_COM_CHK
+                            nErrCode = (int)EErrQUALAREL.ERR_CHECKSUM;
                             return false;
                         }
 
@@ -162,13 +163,13 @@ namespace VallaTor
                     catch (Exception e)
                     {
                         String s = e.Message;
-                        nErrCode = 33; // ERR_COM_BADFRAME
+                        nErrCode = (int)EErrQUALAREL.ERR_PARSEDATA;
                         return false;
                     }
                 }
                 else
                 {
-                    nErrCode = 33; // ERR_COM_BADFRAME
+                    nErrCode = (int)EErrQUALAREL.ERR_PARSEDATA;
                     return false;
                 }
             } // if (sendMsg.m_bControlCheckSumReceive)
