@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using VallaTor;
+using ZendaRio;
 
 namespace AchatOC
 {
@@ -69,7 +70,7 @@ namespace AchatOC
             Program.g_format.FormatType(ref strString, sampleRec.m_bCalTest, sampleRec.m_byRoutine, sampleRec.m_nDuration_min);
             // Routine 3 records pressure, so the measuring-range cell is replaced by the unit
             // label "hPa (mbar)".
-            if (sampleRec.m_byRoutine == 3)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
             {
                 strFileStream += "Type" + ";" +
                                  strString + ";" +
@@ -106,7 +107,7 @@ namespace AchatOC
             {
                 strString = "Yes";
             }
-            if (sampleRec.m_byRoutine == 3)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
             {
                 strFileStream += "GLP" + ";" +
                                  strString + ";" +
@@ -131,7 +132,7 @@ namespace AchatOC
             }
             // Routine 3 has no bottle or sample volume, so this row is left as empty cells to keep
             // the rows below in place.
-            if (sampleRec.m_byRoutine == 3)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
             {
                 strFileStream += ";" +
                                  ";" +
@@ -170,7 +171,7 @@ namespace AchatOC
                              Environment.NewLine;
             // Dilution, temperature, height and barometric pressure are written only for routine
             // 2.
-            if (sampleRec.m_byRoutine == 2)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
             {
                 strFileStream += "Dilution_1Plus" + ";" +
                                  sampleRec.m_dDilution.ToString() + ";" +
@@ -188,7 +189,7 @@ namespace AchatOC
                                  ";" +
                                  Environment.NewLine;
             }
-            if (sampleRec.m_byRoutine == 2)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
             {
                 strFileStream += "Height_m" + ";" +
                                  sampleRec.m_nHeight_m.ToString() + ";" +
@@ -252,7 +253,7 @@ namespace AchatOC
             }
             for (int i = 0; i < sampleRec.m_lHeadRecords.Count; i++)
             {
-                if (sampleRec.m_byRoutine == 3)
+                if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
                 {
                     strRow += "hPa" + ";";
                 }
@@ -284,7 +285,7 @@ namespace AchatOC
                         // 123.4 becomes "123". The 99.95 limit is the point where one-decimal
                         // rounding would otherwise show "100.0".
                         strFormatOut = "{0:F0}";
-                        if (sampleRec.m_byRoutine == 3)
+                        if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
                         {
                             strMeasVal = string.Format(strFormatOut, hr.m_ldMValsCalc[i]);
                         }
@@ -315,7 +316,7 @@ namespace AchatOC
                 sbFileStream.Append(strRow);
             }
             // Snapshot rows are labelled M1, M2 and so on and have one value cell.
-            if ((sampleRec.m_byRoutine == 3) && (sampleRec.m_lmvSnapshots.Count > 0))
+            if ((sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature) && (sampleRec.m_lmvSnapshots.Count > 0))
             {
                 strFormatOut = "{0:F0}";
                 int nSnapshot = 1;

@@ -71,7 +71,7 @@ namespace AchatOC
 
                 // Routine 3 skips the bottle volume, measuring range, auto-temperature and fill
                 // volume. Their lines are still counted in the fixed indexes.
-                if (sampleRec.m_byRoutine != 3)
+                if (sampleRec.m_byRoutine != (byte)CGlobal.ERoutType.Temperature)
                 {
                     sampleRec.m_dVolBottle_ml = double.Parse(strVersion[7], FormatInfo);
                 }
@@ -93,7 +93,7 @@ namespace AchatOC
                     sampleRec.m_dInterval = (double)sampleRec.m_nTimeFactor * sampleRec.m_nDuration_min / sampleRec.m_nMeasNumDesired;
                 }
 
-                if (sampleRec.m_byRoutine == 2)
+                if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
                 {
                     sampleRec.m_dDilution = double.Parse(strVersion[9], FormatInfo);
                     sampleRec.m_nHeight_m = Int32.Parse(strVersion[10]);
@@ -118,7 +118,7 @@ namespace AchatOC
                     sampleRec.m_bReady = true;
                 }
 
-                if (sampleRec.m_byRoutine != 3)
+                if (sampleRec.m_byRoutine != (byte)CGlobal.ERoutType.Temperature)
                 {
                     sampleRec.m_nMeasRange_mgl = Int32.Parse(strVersion[11 + nOffset]);
                 }
@@ -129,7 +129,7 @@ namespace AchatOC
 
                 nNoOfHeadsRegistered = int.Parse(strVersion[13 + nOffset]);
 
-                if (sampleRec.m_byRoutine != 3)
+                if (sampleRec.m_byRoutine != (byte)CGlobal.ERoutType.Temperature)
                 {
                     sampleRec.m_bAutoTemp = false;
                     if ((strVersion[14 + nOffset].Contains("ein") && !strVersion[14 + nOffset].Contains("nein")) || strVersion[14 + nOffset].Contains("on"))
@@ -138,14 +138,14 @@ namespace AchatOC
                     }
                 }
 
-                if (sampleRec.m_byRoutine != 3)
+                if (sampleRec.m_byRoutine != (byte)CGlobal.ERoutType.Temperature)
                 {
                     sampleRec.m_dVolFill_ml = double.Parse(strVersion[15 + nOffset], FormatInfo);
                 }
 
                 nSnapshots = int.Parse(strVersion[16 + nOffset]);
 
-                if (sampleRec.m_byRoutine == 2)
+                if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
                 {
                     sampleRec.m_nTemperature_C = Int32.Parse(strVersion[17 + nOffset]);
                     sampleRec.m_nBarPres_hPa = Int32.Parse(strVersion[18 + nOffset]);
@@ -185,7 +185,7 @@ namespace AchatOC
                     }
                 }
 
-                if (sampleRec.m_byRoutine == 3)
+                if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
                 {
                     i = 0;
 

@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using VallaTor;
 using System.Drawing.Printing;
+using ZendaRio;
 
 namespace AchatOC
 {
@@ -299,7 +300,7 @@ namespace AchatOC
             strRowArray[3] = Program.g_resMan.GetString("strMValsMeasRange") + ":";
             strRowArray[4] = sampleRec.m_nMeasRange_mgl.ToString();
             // Routine 3 replaces the measuring range pair with a unit label and an empty value.
-            if (sampleRec.m_byRoutine == 3)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
             {// barometric pressure -->
                 strRowArray[3] = "hPa (mbar)";
                 strRowArray[4] = "";
@@ -335,7 +336,7 @@ namespace AchatOC
             }
             // For routine 3 the auto-temp pair is blanked, and the volume pairs below are blanked
             // as well.
-            if (sampleRec.m_byRoutine == 3)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
             {// barometric pressure --> no leght info
                 strRowArray[3] = "";
                 strRowArray[4] = "";
@@ -345,14 +346,14 @@ namespace AchatOC
             strRowArray = new string[nColNum];
             strRowArray[0] = Program.g_resMan.GetString("strMValsVolumeBottle") + ":";
             strRowArray[1] = sampleRec.m_dVolBottle_ml.ToString();
-            if (sampleRec.m_byRoutine == 3)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
             {// barometric pressure --> no leght info
                 strRowArray[0] = "";
                 strRowArray[1] = "";
             }
             strRowArray[3] = Program.g_resMan.GetString("strMValsVolumeFill") + ":";
             strRowArray[4] = sampleRec.m_dVolFill_ml.ToString();
-            if (sampleRec.m_byRoutine == 3)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
             {// barometric pressure --> no leght info
                 strRowArray[3] = "";
                 strRowArray[4] = "";
@@ -381,7 +382,7 @@ namespace AchatOC
             strRowArray = new string[nColNum];
             // These two rows are added for every routine but filled only for routine 2. This keeps
             // the row count fixed, so the head rows always start at the same position.
-            if (sampleRec.m_byRoutine == 2)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
             {// COD/COVadis ---> display some additional information 
                 strRowArray[0] = Program.g_resMan.GetString("strMValsDilution");
                 strRowArray[1] = sampleRec.m_dDilution.ToString();
@@ -391,7 +392,7 @@ namespace AchatOC
             dt.Rows.Add(strRowArray);
 
             strRowArray = new string[nColNum];
-            if (sampleRec.m_byRoutine == 2)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
             {// COD/COVadis ---> display some additional information 
                 strRowArray[0] = Program.g_resMan.GetString("strMValsHeight") + ":";
                 strRowArray[1] = sampleRec.m_nHeight_m.ToString();
@@ -441,7 +442,7 @@ namespace AchatOC
             }
             for (nRow = 0; nRow < sampleRec.m_lHeadRecords.Count; nRow++)
             {
-                if (sampleRec.m_byRoutine == 3)
+                if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
                 {
                     strRowArray[nRow + 2] = "hPa";
                 }
@@ -470,7 +471,7 @@ namespace AchatOC
                     if (head.m_ldMValsCalc.Count > nRow)
                     {
                         strText = "{0:F0}";
-                        if (sampleRec.m_byRoutine == 3)
+                        if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature)
                         {// barometric pressure always without decimal places --> nothing to test
                             strMVal = String.Format(strText, head.m_ldMValsCalc[nRow]);
                         }
@@ -503,7 +504,7 @@ namespace AchatOC
 
             // Snapshots are added only for routine 3, labelled M1, M2, ... after the value rows.
             // Only column 2 receives a value.
-            if (sampleRec.m_byRoutine == 3 && sampleRec.m_lmvSnapshots.Count > 0)
+            if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.Temperature && sampleRec.m_lmvSnapshots.Count > 0)
             {// for BOM are snapshots available --> append them
                 strText = "{0:F0}";
                 nSnapshot = 1;

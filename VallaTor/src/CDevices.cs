@@ -1,5 +1,6 @@
 using System.Globalization;
 using System;
+using ZendaRio;
 
 namespace VallaTor
 {
@@ -159,7 +160,7 @@ namespace VallaTor
                             sampleRec.m_lHeadRecords.Add((headRecord));
                         }
                         // Read Aditional data for manual recording
-                        if (sampleRec.m_byRoutine == 2)
+                        if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
                         {
                             sampleRec.m_dDilution = double.Parse(strHeadFields[byNDataAtRecord + 1], nfi);
                             sampleRec.m_nTemperature_C = int.Parse(strHeadFields[byNDataAtRecord + 2]);
