@@ -55,9 +55,8 @@ namespace AchatOC
                     return false;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
                 return false;
             }
             return true;
@@ -72,7 +71,6 @@ namespace AchatOC
                                      string strSerNoHead)
         {
             FormCom2Device fCom2Device;
-            CHeadRecord headRecordT;
             try
             {
                 fCom2Device = new FormCom2Device();
@@ -90,16 +88,14 @@ namespace AchatOC
                     return false;
                 }
                 nErrCode = (int)fCom2Device.DataUL[0];
-                headRecordT = new CHeadRecord(fCom2Device.DataHeadRecord);
-                headRecord = headRecordT;
+                headRecord = new CHeadRecord(fCom2Device.DataHeadRecord);
                 if (nDlgResult != DialogResult.OK)
                 {
                     return false;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
                 return false;
             }
             return true;
@@ -136,9 +132,8 @@ namespace AchatOC
                     return false;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
                 return false;
             }
             return true;

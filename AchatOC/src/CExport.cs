@@ -273,7 +273,7 @@ namespace AchatOC
                 strRow = i.ToString() + ";";
                 // The elapsed time is the index times m_dInterval. For example, index 3 with an
                 // interval of 15 gives 45.
-                strRow += ((double)i * sampleRec.m_dInterval).ToString() + ";";
+                strRow += (i * sampleRec.m_dInterval).ToString() + ";";
                 foreach (CHeadRecord hr in sampleRec.m_lHeadRecords)
                 {
                     // A head with fewer values than the row index gets an empty cell, so later

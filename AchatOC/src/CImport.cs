@@ -220,9 +220,8 @@ namespace AchatOC
                     }
                 }
             }
-            catch (Exception err)
+            catch (Exception)
             {
-                string strError = err.Message;
                 return false;
             }
             return true;

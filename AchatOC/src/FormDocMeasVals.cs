@@ -654,9 +654,8 @@ namespace AchatOC
                         }
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    string strRem = e.Message;
                 }
             }
 

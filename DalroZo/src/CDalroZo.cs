@@ -56,7 +56,7 @@ namespace DalroZo
             m_bContinueReading = true;
             uint nCount;
             // Starts equal to m_nBufSize so the loop body runs at least once.
-            uint nBufSize = 1024u;
+            uint nBufSize = m_nBufSize;
             // A full chunk (equal to m_nBufSize) means more data may be waiting, so reading
             // repeats; a shorter chunk, including zero on timeout, ends the loop.
             while( nBufSize == m_nBufSize )
@@ -80,7 +80,7 @@ namespace DalroZo
                 }
             }
             // False means the read was stopped; bytes gathered before the stop stay in lbAnswer.
-            return m_bContinueReading ? true : false;
+            return m_bContinueReading;
         }
 
         public bool StopReading()
@@ -111,7 +111,7 @@ namespace DalroZo
             return bResult;
         }
 
-        protected virtual void Dispose( [MarshalAs( UnmanagedType.U1 )] bool bDisposing )
+        protected virtual void Dispose( bool bDisposing )
         {
             if( bDisposing )
             {

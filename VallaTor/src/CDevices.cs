@@ -171,9 +171,8 @@ namespace VallaTor
                         lstSampleRecs.Add(sampleRec);
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    String s = e.Message;
                     return false;
                 }
             }
@@ -219,9 +218,8 @@ namespace VallaTor
                         headRecord.m_ldMValsRaw.Add(double.Parse(strFields[j + 7], CultureInfo.InvariantCulture));
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    String s = e.Message;
                     return false;
                 }
             }
@@ -267,9 +265,8 @@ namespace VallaTor
                         lmvSnapshots.Add(mv);
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    String s = e.Message;
                     return false;
                 }
             }
@@ -303,9 +300,8 @@ namespace VallaTor
                 nMinute = Int32.Parse(strDateTime.Substring(8, 2));
                 nSecond = Int32.Parse(strDateTime.Substring(10, 2));
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String s = e.Message;
                 return false;
             }
 

@@ -79,9 +79,8 @@ namespace VallaTor
                     test = (CMeasVal)obj;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String msg = e.Message;
                 return false;
             }
 
@@ -184,9 +183,8 @@ namespace VallaTor
                     test = (CHeadRecord)obj;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String msg = e.Message;
                 return false;
             }
 
@@ -450,9 +448,8 @@ namespace VallaTor
                     test = (CSampleRec)obj;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String msg = e.Message;
                 return false;
             }
 
@@ -651,9 +648,8 @@ namespace VallaTor
                     test = (CSendMsg)obj;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String msg = e.Message;
                 return false;
             }
 

@@ -47,9 +47,8 @@ namespace VallaTor
 
                 m_bBusy = false;
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                e.ToString();
                 return false;
             }
 
@@ -160,9 +159,8 @@ namespace VallaTor
                         strAnswer = strDataToCheck;
 
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
-                        String s = e.Message;
                         nErrCode = (int)EErrQUALAREL.ERR_PARSEDATA;
                         return false;
                     }

@@ -57,8 +57,7 @@ namespace ZendaRio
             this.Clear();
             foreach (double t in rhs)
             {
-                double x = (double)t;
-                this.Add(x);
+                this.Add(t);
             }
         }
 
