@@ -221,7 +221,7 @@ namespace AchatOC
             string strRow = "";
             string strFormatOut = "";
             string strMeasVal = "";
-            int nUsedHeads = 0;
+            int nMValNumActual = 0;
             sbFileStream = new StringBuilder();
             // The leading empty cell lines the head columns up under the value columns, which come
             // after the No and Time columns.
@@ -267,8 +267,8 @@ namespace AchatOC
             // The values are recalculated before GetMValNumActual is read, so the row count and
             // m_ldMValsCalc describe the same data.
             sampleRec.RecalculateMVals();
-            nUsedHeads = sampleRec.GetMValNumActual();
-            for (int i = 0; i < nUsedHeads; i += 1)
+            nMValNumActual = sampleRec.GetMValNumActual();
+            for (int i = 0; i < nMValNumActual; i += 1)
             {
                 strRow = i.ToString() + ";";
                 // The elapsed time is the index times m_dInterval. For example, index 3 with an

@@ -29,12 +29,12 @@ namespace AchatOC
 
             try
             {
-                string[] strVersion = strFileStream.Split('\n');
-                string[] strInstrument = strVersion[0].Split('/');
+                string[] strLines = strFileStream.Split('\n');
+                string[] strInstrument = strLines[0].Split('/');
                  string[] strHeadAdapter = strInstrument[0].Split(' ');
 
-                string[] strDateStart = strVersion[4].Split('.');
-                string[] strDateStop = strVersion[5].Split('.');
+                string[] strDateStart = strLines[4].Split('.');
+                string[] strDateStop = strLines[5].Split('.');
 
                 // The identity check comes after the splits and index reads above it. Text that is
                 // too short throws there first, and the catch still returns false.
@@ -45,11 +45,11 @@ namespace AchatOC
 
                 sampleRec.m_byRoutine = byte.Parse(strInstrument[1]);
                 sampleRec.m_nDuration_min = int.Parse(strInstrument[2]);
-                Program.g_format.ExtractSampleName(ref sampleRec.m_strName, strVersion[1].TrimEnd('\r'));
-                sampleRec.m_sID = Int16.Parse(strVersion[2]);
+                Program.g_format.ExtractSampleName(ref sampleRec.m_strName, strLines[1].TrimEnd('\r'));
+                sampleRec.m_sID = Int16.Parse(strLines[2]);
 
                 sampleRec.m_bCalTest = false;
-                if (strVersion[3].Contains("CAL"))
+                if (strLines[3].Contains("CAL"))
                 {
                     sampleRec.m_bCalTest = true;
                 }
@@ -64,7 +64,7 @@ namespace AchatOC
                 sampleRec.m_bGLP = false;
                 // "ein" or "on" anywhere in the line counts as enabled, but not the "ein" of
                 // "nein", and any line containing "on" matches.
-                if ((strVersion[6].Contains("ein") && !strVersion[6].Contains("nein")) || strVersion[6].Contains("on"))
+                if ((strLines[6].Contains("ein") && !strLines[6].Contains("nein")) || strLines[6].Contains("on"))
                 {
                     sampleRec.m_bGLP = true;
                 }
@@ -73,10 +73,10 @@ namespace AchatOC
                 // volume. Their lines are still counted in the fixed indexes.
                 if (sampleRec.m_byRoutine != (byte)CGlobal.ERoutType.Temperature)
                 {
-                    sampleRec.m_dVolBottle_ml = double.Parse(strVersion[7], FormatInfo);
+                    sampleRec.m_dVolBottle_ml = double.Parse(strLines[7], FormatInfo);
                 }
 
-                sampleRec.m_nMeasNumDesired = int.Parse(strVersion[8]);
+                sampleRec.m_nMeasNumDesired = int.Parse(strLines[8]);
                 if (sampleRec.m_nMeasNumDesired > 0)
                 {
                     sampleRec.m_nTimeFactor = 1;
@@ -95,8 +95,8 @@ namespace AchatOC
 
                 if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
                 {
-                    sampleRec.m_dDilution = double.Parse(strVersion[9], FormatInfo);
-                    sampleRec.m_nHeight_m = Int32.Parse(strVersion[10]);
+                    sampleRec.m_dDilution = double.Parse(strLines[9], FormatInfo);
+                    sampleRec.m_nHeight_m = Int32.Parse(strLines[10]);
                     nOffset += 2;
                 }
 
@@ -108,31 +108,31 @@ namespace AchatOC
                 // Every later line index counts on nOffset. Routine 2 adds two lines (dilution,
                 // height) and a head adapter version of "1.00" adds one. The same adjustments
                 // repeat before the head line, so both blocks must stay in step.
-                string[] strSet = strVersion[9 + nOffset].Split('.');
+                string[] strSet = strLines[9 + nOffset].Split('.');
                 sampleRec.m_dtCurrent = new System.DateTime(Int32.Parse(strSet[2]),
                         Int32.Parse(strSet[1]), Int32.Parse(strSet[0]));
 
                 sampleRec.m_bReady = false;
-                if (strVersion[10 + nOffset].Contains("ja") || strVersion[10 + nOffset].Contains("yes"))
+                if (strLines[10 + nOffset].Contains("ja") || strLines[10 + nOffset].Contains("yes"))
                 {
                     sampleRec.m_bReady = true;
                 }
 
                 if (sampleRec.m_byRoutine != (byte)CGlobal.ERoutType.Temperature)
                 {
-                    sampleRec.m_nMeasRange_mgl = Int32.Parse(strVersion[11 + nOffset]);
+                    sampleRec.m_nMeasRange_mgl = Int32.Parse(strLines[11 + nOffset]);
                 }
 
-                string[] strTimeStart = strVersion[12 + nOffset].Split(':');
+                string[] strTimeStart = strLines[12 + nOffset].Split(':');
                 sampleRec.m_dtStart = sampleRec.m_dtStart.AddHours(double.Parse(strTimeStart[0], FormatInfo));
                 sampleRec.m_dtStart = sampleRec.m_dtStart.AddMinutes(double.Parse(strTimeStart[1], FormatInfo));
 
-                nNoOfHeadsRegistered = int.Parse(strVersion[13 + nOffset]);
+                nNoOfHeadsRegistered = int.Parse(strLines[13 + nOffset]);
 
                 if (sampleRec.m_byRoutine != (byte)CGlobal.ERoutType.Temperature)
                 {
                     sampleRec.m_bAutoTemp = false;
-                    if ((strVersion[14 + nOffset].Contains("ein") && !strVersion[14 + nOffset].Contains("nein")) || strVersion[14 + nOffset].Contains("on"))
+                    if ((strLines[14 + nOffset].Contains("ein") && !strLines[14 + nOffset].Contains("nein")) || strLines[14 + nOffset].Contains("on"))
                     {
                         sampleRec.m_bAutoTemp = true;
                     }
@@ -140,15 +140,15 @@ namespace AchatOC
 
                 if (sampleRec.m_byRoutine != (byte)CGlobal.ERoutType.Temperature)
                 {
-                    sampleRec.m_dVolFill_ml = double.Parse(strVersion[15 + nOffset], FormatInfo);
+                    sampleRec.m_dVolFill_ml = double.Parse(strLines[15 + nOffset], FormatInfo);
                 }
 
-                nSnapshots = int.Parse(strVersion[16 + nOffset]);
+                nSnapshots = int.Parse(strLines[16 + nOffset]);
 
                 if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
                 {
-                    sampleRec.m_nTemperature_C = Int32.Parse(strVersion[17 + nOffset]);
-                    sampleRec.m_nBarPres_hPa = Int32.Parse(strVersion[18 + nOffset]);
+                    sampleRec.m_nTemperature_C = Int32.Parse(strLines[17 + nOffset]);
+                    sampleRec.m_nBarPres_hPa = Int32.Parse(strLines[18 + nOffset]);
                     nOffset += 2;
                 }
 
@@ -157,7 +157,7 @@ namespace AchatOC
                     nOffset += 1;
                 }
 
-                string[] strHead = strVersion[17 + nOffset].Split('\t');
+                string[] strHead = strLines[17 + nOffset].Split('\t');
                 // This expects at least nNoOfHeadsRegistered tab-separated fields on the head
                 // line. Fewer fields throw, and the import fails.
                 for (i = 0; i < nNoOfHeadsRegistered; i++)
@@ -175,7 +175,7 @@ namespace AchatOC
                     // row is skipped, and column j + 1 goes to the j-th head in list order.
                     for (i = 0; i < nSnapshots + 1; i++) 
                     {
-                        string[] strSnapshot = strVersion[18 + nOffset + i].Split('\t');
+                        string[] strSnapshot = strLines[18 + nOffset + i].Split('\t');
                         j = 0;
                         foreach (CHeadRecord record in sampleRec.m_lHeadRecords)
                         {
@@ -199,9 +199,9 @@ namespace AchatOC
                     // Routine 3 rows are read until the first empty line, a lone '\r' included. A
                     // file that doesn't end with an empty line runs past the array and lands in the
                     // catch, so the import returns false.
-                    while (strVersion[18 + nSnapshots + i + nOffset].TrimEnd('\r') != "")
+                    while (strLines[18 + nSnapshots + i + nOffset].TrimEnd('\r') != "")
                     {
-                        string[] strSnapshot = strVersion[18 + nSnapshots + i + nOffset].Split('\t');
+                        string[] strSnapshot = strLines[18 + nSnapshots + i + nOffset].Split('\t');
                         measVal = new CMeasVal();
                         // A time factor of 60 means the duration is under 1381. In that case
                         // column 0 is used as seconds as it stands. Otherwise it is multiplied by

@@ -256,7 +256,7 @@ namespace AchatOC
             int nCol = 0;
             int nRow = 0;
             int nHeadStart = 0;
-            int nHeadEnd = 0;
+            int nMValNumActual = 0;
             int nSnapshot = 0;
 
             // One column for the row labels, one for time, then one per head. At least 5 columns
@@ -456,8 +456,8 @@ namespace AchatOC
             // recalculate values
             sampleRec.RecalculateMVals();
 
-            nHeadEnd = sampleRec.GetMValNumActual();
-            for (nRow = 0; nRow < nHeadEnd; nRow++)
+            nMValNumActual = sampleRec.GetMValNumActual();
+            for (nRow = 0; nRow < nMValNumActual; nRow++)
             {
                 strRowArray = new string[nColNum];
                 strRowArray[0] = nRow.ToString();

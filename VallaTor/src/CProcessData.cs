@@ -45,14 +45,14 @@ namespace VallaTor
         /// </summary>
         public static bool operator ==(CMeasVal x, CMeasVal y)
         {
-            bool bREt = false;
+            bool bRet = false;
             if ((x.m_nTimeElapsed_s == y.m_nTimeElapsed_s) &&
                  (x.m_dValueRaw == y.m_dValueRaw) &&
                  (x.m_dValueCalc == y.m_dValueCalc))
             {
-                bREt = true;
+                bRet = true;
             }
-            return bREt;
+            return bRet;
         }
 
         public static bool operator !=(CMeasVal x, CMeasVal y)

@@ -19,7 +19,7 @@ namespace ZendaRio
     {
         /// <summary>
         /// Temperature in Celsius; at exactly 20.0 the fixed coefficient D is used, otherwise the
-        /// polynomial value. vpro must be nonzero or num2 divides by zero.
+        /// polynomial value. vpro must be nonzero or volumeRatio divides by zero.
         /// </summary>
         public double CalculateBSB(double temp, double pdiff, double vfla, double vpro, double verduennung)
         {
@@ -34,10 +34,10 @@ namespace ZendaRio
             }
             // Pressure term scaled by absolute temperature T in kelvin, e.g. 20 °C gives T =
             // 293.15.
-            double num = R * pdiff / (P * T);
-            double num2 = (vfla - vpro) / vpro;
-            double num3 = D * T / T0;
-            return num * (num2 + num3) * (1.0 + verduennung);
+            double pressureTerm = R * pdiff / (P * T);
+            double volumeRatio = (vfla - vpro) / vpro;
+            double absorptionTerm = D * T / T0;
+            return pressureTerm * (volumeRatio + absorptionTerm) * (1.0 + verduennung);
         }
 
         /// <summary>
@@ -53,14 +53,14 @@ namespace ZendaRio
                 -5.513E-07,
                 4.126E-09
             };
-            double num = 0.0;
-            double num2 = 1.0;
+            double result = 0.0;
+            double power = 1.0;
             for (int i = 0; i < 5; i++)
             {
-                num += a[i] * num2;
-                num2 *= temp;
+                result += a[i] * power;
+                power *= temp;
             }
-            return num;
+            return result;
         }
     }
 }
