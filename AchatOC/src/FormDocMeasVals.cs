@@ -317,7 +317,7 @@ namespace AchatOC
             strRowArray = new string[nColNum];
             strRowArray[0] = Program.g_resMan.GetString("strMValsStopDate") + ":";
             strRowArray[1] = sampleRec.m_dtStop.ToShortDateString();
-            strRowArray[3] = Program.g_resMan.GetString("strMValsHeadNumber") + ":"; ;
+            strRowArray[3] = Program.g_resMan.GetString("strMValsHeadNumber") + ":";
             strRowArray[4] = sampleRec.m_lHeadRecords.Count.ToString();
             dt.Rows.Add(strRowArray);
 

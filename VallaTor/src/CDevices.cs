@@ -157,7 +157,7 @@ namespace VallaTor
 
                             headRecord.m_strSerNo = strHeadFields[j + 1];
 
-                            sampleRec.m_lHeadRecords.Add((headRecord));
+                            sampleRec.m_lHeadRecords.Add(headRecord);
                         }
                         // Read Aditional data for manual recording
                         if (sampleRec.m_byRoutine == (byte)CGlobal.ERoutType.BSBiStirrTemp)
